@@ -1,0 +1,445 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using JalbeZa;
+using System.Collections.Generic;
+using System.Timers;
+using System.Linq;
+
+namespace TcpUtil
+{
+    /// <summary>
+    /// Client for one server connection: sends XML messages, matches replies to pending callbacks
+    /// by sequence number, and can time out a wait for a reply.
+    /// </summary>
+    public class CTcpClientAsync : IDisposable
+    {
+        #region Properties
+
+        private string _ServerHost;
+        private int _Port;
+        private Socket _Socket;
+        private DnsEndPoint _EndPoint;
+        private CTcpXml _TcpXmlToSend;
+        /// <summary>
+        /// Updated on connect, receive, every send and ping.
+        /// </summary>
+        private DateTime _LastTimeTransfered;
+        public DateTime LastTimeTransfered
+        {
+            get { return _LastTimeTransfered; }
+        }
+
+        int _SecondsConnectionTimeout;
+        private string _RemoteAddress;
+        public string RemoteAddress
+        {
+            get { return _RemoteAddress; }
+        }
+        private string _LocalAddress;
+        public string LocalAddress
+        {
+            get { return _LocalAddress; }
+        }
+        private string _RemoteToLocalAddress;
+        public string RemoteToLocalAddress
+        {
+            get { return _RemoteToLocalAddress; }
+        }
+        public CTcpAsyncConnection Connection
+        {
+            get { return _Connection; }
+        }
+        CTcpAsyncConnection _Connection;
+        /// <summary>
+        /// Reply callbacks keyed by the request's Seq and matched against a reply's OriginalSeq.
+        /// </summary>
+        Dictionary<int, COnResponse> _dicSeqAndEvent;
+
+
+        /// <summary>
+        /// 연결 확인 이벤트.
+        /// </summary>
+        public event EventHandler<CTcpConnectEventArgs> OnConnect;
+
+        /// <summary>
+        /// 받기 이벤트.
+        /// </summary>
+        public event EventHandler<CTcpReceiveEventArgs> OnReceive;
+
+        /// <summary>
+        /// 문자열 상수.
+        /// </summary>
+        public struct Const
+        {
+            /// <summary>
+            /// 서버에 연결 중입니다...
+            /// </summary>
+            public const string ConnectingToServer = "서버에 연결 중입니다...";
+
+            /// <summary>
+            /// 서버와 연결되었습니다.
+            /// </summary>
+            public const string ConnectedToServer = "서버와 연결되었습니다.";
+        }
+        #endregion
+
+        public CTcpClientAsync(string ServerHost, int Port, int SecondsForConnectionTimeout)
+        {
+            // Each instance takes the next value of the shared counter, starting at 1.
+            _Seq = _SeqStatic = _SeqStatic + 1;
+
+            _ServerHost = ServerHost;
+            _Port = Port;
+            _dicSeqAndEvent = new Dictionary<int, COnResponse>();
+            _SecondsConnectionTimeout = SecondsForConnectionTimeout;
+            _Connection = new CTcpAsyncConnection(_SecondsConnectionTimeout);
+        }
+
+        public void Connect()
+        {
+            _Connection.IsConnecting = true;
+            _Connection.IsConnected = false;
+
+            _EndPoint = new DnsEndPoint(_ServerHost, _Port);
+            // Uses an IPv4 socket, so the host must resolve to an IPv4 address.
+            _Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            _CurrentAsyncResult = _Socket.BeginConnect(_EndPoint, ConnectCallback, _Socket);
+            _LastTimeTransfered = DateTime.Now;
+        }
+
+        /// <summary>
+        /// 연결 호출 콜백.
+        /// </summary>
+        void ConnectCallback(IAsyncResult result)
+        {
+            // Each Connect() replaces _CurrentAsyncResult, so a callback from an earlier, replaced
+            // attempt returns here and does nothing.
+            if (result != _CurrentAsyncResult)
+                return;
+            try
+            {
+                _Socket.EndConnect(result);
+            }
+            catch (Exception ex)
+            {
+                // On failure OnConnect is not raised and any stored message stays unsent.
+                _Connection.IsConnecting = false;
+                _Connection.IsConnected = false;
+
+                CTcpCommon.Log.WriteLog(LogTypes.TcpError, ex);
+                return;
+            }
+
+            _RemoteToLocalAddress = CTcpCommon.GetRemoteLocalAddress(_Socket, out _RemoteAddress, out _LocalAddress);
+
+            _LastTimeTransfered = DateTime.Now;
+            _Connection.IsConnecting = false;
+            _Connection.IsConnected = true;
+
+            // Receiving starts and any stored message goes out before OnConnect handlers run.
+            SetReceive();
+            if (OnConnect != null)
+                OnConnect(this, new CTcpConnectEventArgs() { SocketError = SocketError.Success });
+        }
+
+        /// <summary>
+        /// 받기 대기.
+        /// </summary>
+        private void SetReceive()
+        {
+            // Messages longer than 256 bytes arrive over several reads.
+            SocketAsyncEventArgs receiveArg = new SocketAsyncEventArgs();
+            byte[] receiveBuffer = new Byte[256];
+
+            receiveArg.SetBuffer(receiveBuffer, 0, receiveBuffer.Length);
+            receiveArg.UserToken = _Socket;
+            receiveArg.RemoteEndPoint = _EndPoint;
+            receiveArg.Completed -= sckClient_OnReceive;
+            receiveArg.Completed += sckClient_OnReceive;
+
+            _Socket.ReceiveAsync(receiveArg);
+            _LastTimeTransfered = DateTime.Now;
+
+            // The stored message is sent with no send or response callback, after the first
+            // receive is posted.
+            if (_TcpXmlToSend != null)
+            {
+                SendMessage(_TcpXmlToSend);
+                _TcpXmlToSend = null;
+            }
+        }
+
+
+        byte[] _aBytReceived = new Byte[0];
+
+        void sckClient_OnReceive(object sender, SocketAsyncEventArgs e)
+        {
+            // Pending reply callbacks stay registered; only those with a timeout are completed.
+            if (e.SocketError != SocketError.Success)
+            {
+                CTcpCommon.Log.WriteLog(LogTypes.TcpError, "OnReceive SocketError " + e.SocketError.ToString());
+                Close();
+                return;
+            }
+
+            // With no error, zero bytes means the peer closed its side; no new receive is posted,
+            // so receiving stops.
+            if (e.BytesTransferred == 0)
+                return;
+            string RemoteAddress, LocalAddress;
+            string RemoteLocalAddress = CTcpCommon.GetRemoteLocalAddress(_Socket, out RemoteAddress, out LocalAddress);
+
+            // 우선 바이트배열로 받는다.
+            string strReceived = "";
+            lock (_aBytReceived)
+            {
+                // Only the filled part of e.Buffer is copied out, before ReceiveAsync(e) below
+                // reuses that buffer for the next read.
+                _aBytReceived = CFile.Combine(_aBytReceived, e.Buffer.Take(e.BytesTransferred).ToArray());
+                _Socket.ReceiveAsync(e);
+                _LastTimeTransfered = DateTime.Now;
+
+                // Bytes keep building up across reads until CTcpCommon.IsEndOfMessage accepts the
+                // whole buffer.
+                if (!CTcpCommon.IsEndOfMessage(_aBytReceived, _aBytReceived.Length))
+                    return;
+
+
+                // 바이트배열을 문자열 XML 로 변환한다.
+                strReceived = Encoding.UTF8.GetString(_aBytReceived, 0, _aBytReceived.Length - 1);
+                _aBytReceived = new byte[0];
+            }// lock (_aBytReceived)
+
+
+            // 나누어서 역직렬화.
+            foreach (string strXml in CTcpCommon.SplitXmlAll(strReceived))
+            {
+                if (string.IsNullOrEmpty(strXml))
+                    continue;
+
+                try
+                {
+                    CTcpXml TcpXml = CTcpXml.XmlToClass(strXml);
+
+                    if (CTcpCommon.IsTrace)
+                        CTcpCommon.Log.WriteLog(LogTypes.TcpXmlReceive, TcpXml.FromKey, "CTcpClientAsync", "sckClient_OnReceive", RemoteLocalAddress, strXml, LogFileNameType.yyyyMMddHH);
+
+                    ProcessMessage(TcpXml);
+                }
+                catch (Exception ex)
+                {
+                    CTcpCommon.Log.WriteLog(strXml, ex);
+                }
+            }// foreach (string strXml in aXml)
+        }// void sckClient_OnReceive(object sender, SocketAsyncEventArgs e)
+
+        void ProcessMessage(CTcpXml TcpXml)
+        {
+            CTcpReceiveEventArgs ea;
+            // OnReceive runs for every message, including replies, before the matching reply
+            // callback.
+            if (OnReceive != null)
+            {
+                ea = new CTcpReceiveEventArgs() { TcpXml = TcpXml, RemoteAddress = _RemoteAddress, LocalAddress = _LocalAddress };
+                OnReceive(this, ea);
+            }
+
+            switch ((MessageType)TcpXml.Type)
+            {
+                case MessageType.Response:
+                case MessageType.ResponseExecSql:
+                case MessageType.ResponseTest:
+                    COnResponse myOnResponse = null;
+                    // The callback is removed under the same lock the timeout timer uses, so
+                    // either the reply or the timeout takes it, never both.
+                    lock (_dicSeqAndEvent)
+                    {
+                        if (_dicSeqAndEvent.ContainsKey(TcpXml.OriginalSeq))
+                        {
+                            myOnResponse = _dicSeqAndEvent[TcpXml.OriginalSeq];
+                            _dicSeqAndEvent.Remove(TcpXml.OriginalSeq);
+                        }
+                    }
+                    if (myOnResponse != null)
+                    {
+                        ea = new CTcpReceiveEventArgs() { TcpXml = TcpXml, RemoteAddress = _RemoteAddress, LocalAddress = _LocalAddress };
+                        myOnResponse.OnResponse(this, ea);
+                    }
+                    break;
+                case MessageType.RequestTest:
+                    // Do Nothing
+                    break;
+            }// switch ((MessageType)TcpXml.MessageType)
+        }
+
+
+
+
+        #region SendMessage
+
+        public void SendMessage(CTcpXml TcpXml, EventHandler<SocketAsyncEventArgs> OnSend,
+            EventHandler<CTcpReceiveEventArgs> OnResponse, int ResponseTimeoutInSeconds)
+        {
+            // While disconnected, the message is only stored and a connect is started. OnSend,
+            // OnResponse and the timeout are not registered for it, and a later call before
+            // connecting replaces the stored message.
+            if (!this.Connected)
+            {
+                _TcpXmlToSend = TcpXml;
+
+                Connect();
+                return;
+            }
+
+
+            if (OnResponse != null)
+                TcpXml.ResponseRequired = true;
+
+            string strXml = TcpXml.ClassToXmlString(true);
+            if (CTcpCommon.IsTrace)
+                CTcpCommon.Log.WriteLog(LogTypes.TcpXmlSend, TcpXml.FromKey, "CTcpClientAsync", "SendMessage", this._RemoteToLocalAddress, strXml, LogFileNameType.yyyyMMddHH);
+
+
+            byte[] aBytSend = Encoding.UTF8.GetBytes(strXml);
+
+            SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
+            sendArgs.SetBuffer(aBytSend, 0, aBytSend.Length);
+            sendArgs.UserToken = _Socket;
+            sendArgs.RemoteEndPoint = _EndPoint;
+            if (OnSend != null)
+                sendArgs.Completed += OnSend;
+
+
+            if (OnResponse != null)
+            {
+                COnResponse myOnResponse = new COnResponse(TcpXml.Seq, OnResponse);
+                lock (_dicSeqAndEvent)
+                {
+                    // Dictionary.Add throws if this Seq is still waiting for a reply.
+                    _dicSeqAndEvent.Add(TcpXml.Seq, myOnResponse);
+                }
+                // With a timeout of zero or less, the callback waits until a reply with this Seq
+                // arrives.
+                if (ResponseTimeoutInSeconds > 0)
+                {
+                    var timer = new System.Timers.Timer();
+                    // For example, 30 seconds gives an interval of 30000 ms.
+                    timer.Interval = ResponseTimeoutInSeconds * 1000;
+                    timer.Elapsed += (sender, e) =>
+                    {
+                        System.Timers.Timer timerSender = (System.Timers.Timer)sender;
+                        // Stopping first makes the timer fire once; it raises Elapsed on a
+                        // thread-pool thread.
+                        timerSender.Stop();
+                        Int32 Seq = TcpXml.Seq;
+                        COnResponse myOnResponse_ = null;
+                        // If the reply already arrived and removed the entry, the timeout does
+                        // nothing.
+                        lock (_dicSeqAndEvent)
+                        {
+                            if (!_dicSeqAndEvent.ContainsKey(Seq))
+                                return;
+                            myOnResponse_ = _dicSeqAndEvent[Seq];
+                            _dicSeqAndEvent.Remove(Seq);
+                        }
+                        // A timeout passes TimeoutRaised = true and no TcpXml.
+                        CTcpReceiveEventArgs myCTcpReceiveEventArgs = new CTcpReceiveEventArgs() { TimeoutRaised = true, RemoteAddress = _RemoteAddress, LocalAddress = _LocalAddress };
+                        myOnResponse_.OnResponse(this, myCTcpReceiveEventArgs);
+                    };
+
+                    timer.Start();
+                }
+            }
+
+            _Socket.SendAsync(sendArgs);
+            _LastTimeTransfered = DateTime.Now;
+        }
+        #endregion SendMessage
+
+        #region Overloads
+
+        #region SendMessage Overloads
+
+        public void SendMessage(CTcpXml TcpXml, EventHandler<CTcpReceiveEventArgs> OnResponse, int ResponseTimeoutInSeconds)
+        {
+            SendMessage(TcpXml, null, OnResponse, ResponseTimeoutInSeconds);
+        }
+        public void SendMessage(CTcpXml TcpXml, EventHandler<CTcpReceiveEventArgs> OnResponse)
+        {
+            Int32 ResponseTimeoutInSeconds = 0;
+            SendMessage(TcpXml, null, OnResponse, ResponseTimeoutInSeconds);
+        }
+
+        public void SendMessage(CTcpXml TcpXml, EventHandler<SocketAsyncEventArgs> OnSend)
+        {
+            Int32 ResponseTimeoutInSeconds = 0;
+            SendMessage(TcpXml, OnSend, null, ResponseTimeoutInSeconds);
+        }
+        public void SendMessage(CTcpXml TcpXml)
+        {
+            Int32 ResponseTimeoutInSeconds = 0;
+            SendMessage(TcpXml, null, null, ResponseTimeoutInSeconds);
+        }
+
+        #endregion SendMessage Overloads
+
+
+
+        #endregion Overloads
+
+        public TimeSpan DisconnectedTime
+        {
+            get { return _Connection.DisconnectedTime; }
+        }
+
+
+        static Int32 _SeqStatic;
+        Int32 _Seq;
+        IAsyncResult _CurrentAsyncResult;
+
+        public void SendPing()
+        {
+            // A single raw byte, not framed as XML.
+            Byte[] aBytSend = new Byte[] { 0x04 };
+
+            SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
+            sendArgs.SetBuffer(aBytSend, 0, aBytSend.Length);
+            sendArgs.UserToken = _Socket;
+            sendArgs.RemoteEndPoint = _EndPoint;
+            _Socket.SendAsync(sendArgs);
+            _LastTimeTransfered = DateTime.Now;
+        }
+
+        public bool Connected
+        {
+            get
+            {
+                return _Socket != null && _Socket.Connected;
+            }
+        }
+
+
+        void Close()
+        {
+            if (_Socket == null)
+                return;
+
+            // Socket.Shutdown throws on a socket that is not connected.
+            if (_Socket.Connected)
+                _Socket.Shutdown(SocketShutdown.Both);
+
+            _Socket.Close();
+            // Setting null makes Connected false, so the next SendMessage reconnects, and a
+            // repeated Close does nothing.
+            _Socket = null;
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+    }
+}

@@ -1,0 +1,356 @@
+namespace PrisaRio
+{
+    using DoctorGu;
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+
+    public class CCacheToAccess
+    {
+        private const int drUnitForFile100 = 100;
+        private string mCacheMdbFullPath;
+        private bool mUseAdo;
+
+        public void SaveParamByProcToCache(string Key, SqlParameter[] aParamToSave)
+        {
+            object dataToSave = null;
+            if (this.mUseAdo)
+            {
+                dataToSave = this.ConvertToAdoRecordset(aParamToSave);
+            }
+            else
+            {
+                dataToSave = this.ConvertToDataTable(aParamToSave);
+            }
+            this.SaveDataByProcToCache(Key, dataToSave);
+        }
+
+        public void SaveParamByProcToCache(string DbName, string ProcName, string ParamList, SqlParameter[] aParamToSave)
+        {
+            string key = DbName + "@" + ProcName + "@" + ParamList;
+            this.SaveParamByProcToCache(key, aParamToSave);
+        }
+
+        public void SaveDataByProcToCache(string Key, object DataToSave)
+        {
+            string localFullPath = CFile.GetTempFileName();
+            if (this.mUseAdo)
+            {
+                ADODB.Recordset recordset = DataToSave as ADODB.Recordset;
+                recordset.Save(localFullPath, ADODB.PersistFormatEnum.adPersistXML);
+            }
+            else
+            {
+                DataTable table = DataToSave as DataTable;
+                table.TableName = "Content";
+                if (table.DataSet == null)
+                {
+                    table.WriteXml(localFullPath, XmlWriteMode.WriteSchema, true);
+                }
+                else
+                {
+                    table.DataSet.WriteXml(localFullPath, XmlWriteMode.WriteSchema);
+                }
+            }
+            this.SaveToCacheMdb(Key, localFullPath);
+            File.Delete(localFullPath);
+        }
+
+        public void SaveDataByProcToCache(string DbName, string ProcName, string ParamList, object DataToSave)
+        {
+            string key = DbName + "@" + ProcName + "@" + ParamList;
+            this.SaveDataByProcToCache(key, DataToSave);
+        }
+
+        public void SaveInternetFileToCache(string Url)
+        {
+            string localFullPath = CFile.GetTempFileName();
+            DoctorGu.CNet net = new DoctorGu.CNet();
+            net.DownloadFile(Url, localFullPath, true);
+            this.SaveToCacheMdb(Url, localFullPath);
+        }
+
+        public string GetCachedInternetFullPath(string Url)
+        {
+            return this.GetFullPathCacheContent(Url);
+        }
+
+        public object GetCachedData(string Key)
+        {
+            string fullPathCacheContent = this.GetFullPathCacheContent(Key);
+            if (fullPathCacheContent == "")
+            {
+                return null;
+            }
+            if (this.mUseAdo)
+            {
+                ADODB.Recordset recordset = new ADODB.RecordsetClass();
+                recordset.Open(fullPathCacheContent, Missing.Value, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, -1);
+                return recordset;
+            }
+
+            return CDataTable.ReadXml(fullPathCacheContent);
+        }
+
+        public object GetCachedData(string DbName, string ProcName, string ParamList)
+        {
+            string key = DbName + "@" + ProcName + "@" + ParamList;
+            return this.GetCachedData(key);
+        }
+
+        public SqlParameter[] GetCachedParam(string Key)
+        {
+            SqlParameter[] parameterArray = null;
+            if (this.mUseAdo)
+            {
+                ADODB.Recordset DataToConvert = (ADODB.Recordset)this.GetCachedData(Key);
+                if (DataToConvert == null)
+                {
+                    return null;
+                }
+                parameterArray = this.ConvertRsToSqlParameter(DataToConvert);
+            }
+            else
+            {
+                DataTable table = (DataTable)this.GetCachedData(Key);
+                if (table == null)
+                {
+                    return null;
+                }
+                parameterArray = this.ConvertDtToSqlParameter(table);
+            }
+            return parameterArray;
+        }
+
+        public SqlParameter[] GetCachedParam(string DbName, string ProcName, string ParamList)
+        {
+            string key = DbName + "@" + ProcName + "@" + ParamList;
+            return this.GetCachedParam(key);
+        }
+
+        public void Remove(string Key)
+        {
+            string Filter = "Key = '" + Key.Replace("'", "''") + "'";
+            ADODB.Connection conn = new ADODB.ConnectionClass();
+            ADODB.Recordset rsCache = this.GetRsCache(conn);
+            rsCache.Find(Filter, 0, ADODB.SearchDirectionEnum.adSearchForward, Missing.Value);
+            if (rsCache.EOF)
+            {
+                throw new Exception(Filter + " 조건에 해당하는 행이 없습니다.");
+            }
+            rsCache.Delete(ADODB.AffectEnum.adAffectCurrent);
+            rsCache.Close();
+            rsCache = null;
+            conn.Close();
+            conn = null;
+        }
+
+        public void Remove(string DbName, string ProcName, string ParamList)
+        {
+            string Key = DbName + "@" + ProcName + "@" + ParamList;
+            this.Remove(Key);
+        }
+
+        private ADODB.Recordset ConvertToAdoRecordset(SqlParameter[] aParam)
+        {
+            int num;
+            ADODB.Recordset recordset = new ADODB.RecordsetClass();
+            SqlParameter[] parameterArray = aParam;
+            int index = 0;
+            while (index < parameterArray.Length)
+            {
+                SqlParameter parameter = parameterArray[index];
+                string name = parameter.ParameterName;
+                if (name.StartsWith("@"))
+                {
+                    name = name.Substring(1);
+                }
+                ADODB.DataTypeEnum type = CAdo.ConvertSqlDbTypeToAdoType(parameter.SqlDbType);
+                switch (type)
+                {
+                    case ADODB.DataTypeEnum.adChar:
+                    case ADODB.DataTypeEnum.adVarChar:
+                    case ADODB.DataTypeEnum.adVarWChar:
+                    case ADODB.DataTypeEnum.adWChar:
+                        recordset.Fields.Append(name, type, 4000, ADODB.FieldAttributeEnum.adFldIsNullable, null);
+                        break;
+
+                    default:
+                        recordset.Fields.Append(name, type, -1, ADODB.FieldAttributeEnum.adFldIsNullable, null);
+                        break;
+                }
+                index++;
+            }
+            recordset.Open(Missing.Value, Missing.Value, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, -1);
+            recordset.AddNew(Missing.Value, Missing.Value);
+            int length = aParam.Length;
+            num = 0;
+            while (num < length)
+            {
+                recordset.Fields[num].Value = aParam[num].Value;
+                num++;
+            }
+            return recordset;
+        }
+
+        private SqlParameter[] ConvertRsToSqlParameter(ADODB.Recordset Rs)
+        {
+            SqlParameter[] objArray = new SqlParameter[(Rs.Fields.Count - 1) + 1];
+            int count = Rs.Fields.Count;
+            for (int i = 0; i < count; i++)
+            {
+                SqlDbType type = CAdo.ConvertAdoTypeToSqlDbType(Rs.Fields[i].Type);
+                SqlDbType type2 = type;
+                if (((type2 == SqlDbType.Char) || (type2 == SqlDbType.NChar)) || ((type2 == SqlDbType.NVarChar) || (type2 == SqlDbType.VarChar)))
+                {
+                    objArray[i] = new SqlParameter(Rs.Fields[i].Name, type, 4000);
+                }
+                else
+                {
+                    objArray[i] = new SqlParameter(Rs.Fields[i].Name, type);
+                }
+                objArray[i].Value = Rs.Fields[i].Value;
+            }
+            return objArray;
+        }
+
+        private SqlParameter[] ConvertDtToSqlParameter(DataTable dt)
+        {
+            SqlParameter[] objArray = new SqlParameter[(dt.Columns.Count - 1) + 1];
+            int count = dt.Columns.Count;
+            for (int i = 0; i < count; i++)
+            {
+                SqlDbType type = CType.ConvertDotNetTypeToSqlDbType(dt.Columns[i].DataType);
+                SqlDbType type2 = type;
+                if (((type2 == SqlDbType.Char) || (type2 == SqlDbType.NChar)) || ((type2 == SqlDbType.NVarChar) || (type2 == SqlDbType.VarChar)))
+                {
+                    objArray[i] = new SqlParameter(dt.Columns[i].ColumnName, type, 4000);
+                }
+                else
+                {
+                    objArray[i] = new SqlParameter(dt.Columns[i].ColumnName, type);
+                }
+                objArray[i].Value = dt.Rows[0][i];
+            }
+            return objArray;
+        }
+
+        private DataTable ConvertToDataTable(SqlParameter[] aParam)
+        {
+            int num;
+            DataTable table = new DataTable();
+            SqlParameter[] parameterArray = aParam;
+            int index = 0;
+            while(index < parameterArray.Length)
+            {
+                SqlParameter parameter = parameterArray[index];
+                string name = parameter.ParameterName;
+                if (name.StartsWith("@"))
+                {
+                    name = name.Substring(1);
+                }
+                Type type = CType.ConvertSqlDbTypeToDotNetType(parameter.SqlDbType);
+                table.Columns.Add(name, type);
+                index++;
+            }
+            DataRow row = table.NewRow();
+            int length = aParam.Length;
+            num = 0;
+            while (num < length)
+            {
+                row[num] = aParam[num].Value;
+                num++;
+            }
+            table.Rows.Add(row);
+            return table;
+        }
+
+
+        private void SaveToCacheMdb(string Key, string FullPathToSave)
+        {
+            ADODB.Connection conn = new ADODB.ConnectionClass();
+            ADODB.Recordset rs = this.GetRsCache(conn);
+            string filter = "Key = '" + Key.Replace("'", "''") + "'";
+            rs.Find(filter, 0, ADODB.SearchDirectionEnum.adSearchForward, Missing.Value);
+            byte[] buffer = CFile.GetByteFromFile(FullPathToSave);
+            if (!rs.EOF)
+            {
+                byte[] buffer2 = (byte[])rs.Fields["Content"].GetChunk(rs.Fields["Content"].ActualSize);
+                if (!buffer.SequenceEqual(buffer2))
+                {
+                    rs.Fields["Content"].AppendChunk(buffer);
+                    rs.Update(Missing.Value, Missing.Value);
+                }
+            }
+            else
+            {
+                rs.AddNew(Missing.Value, Missing.Value);
+                rs.Fields["Key"].Value = Key;
+                rs.Fields["Content"].AppendChunk(buffer);
+                rs.Update(Missing.Value, Missing.Value);
+            }
+            rs.Close();
+            rs = null;
+            conn.Close();
+            conn = null;
+        }
+
+        private string GetFullPathCacheContent(string Key)
+        {
+            string tempFileName;
+            ADODB.Connection conn = new ADODB.ConnectionClass();
+            ADODB.Recordset rs = this.GetRsCache(conn);
+            string filter = "Key = '" + Key.Replace("'", "''") + "'";
+            rs.Find(filter, 0, ADODB.SearchDirectionEnum.adSearchForward, Missing.Value);
+            if (rs.EOF)
+            {
+                rs.Close();
+                rs = null;
+                conn.Close();
+                conn = null;
+                return "";
+            }
+            tempFileName = CFile.GetTempFileName();
+            CAdo.GetFileFromField(rs.Fields["Content"], tempFileName);
+            rs.Close();
+            rs = null;
+            conn.Close();
+            conn = null;
+            return tempFileName;
+        }
+
+        private ADODB.Recordset GetRsCache(ADODB.Connection conn)
+        {
+            object source;
+            ADODB.Recordset recordset;
+            this.CheckValid();
+            string str = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=Admin;Data Source=" + this.mCacheMdbFullPath + ";Mode=Share Deny None;Persist Security Info=False;";
+            conn.Open(str, "", "", 0);
+            source = "Cache";
+            recordset = new ADODB.RecordsetClass();
+            recordset.Open(source, conn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, 2);
+            return recordset;
+        }
+
+        private void CheckValid()
+        {
+            if (string.IsNullOrEmpty(this.mCacheMdbFullPath))
+            {
+                throw new Exception("CacheMdbFullPath 값이 없습니다.");
+            }
+            if (!File.Exists(this.mCacheMdbFullPath))
+            {
+                throw new Exception(this.mCacheMdbFullPath + " 파일이 존재하지 않습니다.");
+            }
+        }
+
+        public CCacheToAccess(string CacheMdbFullPath, bool UseAdo)
+        {
+            this.mCacheMdbFullPath = CacheMdbFullPath;
+            this.mUseAdo = UseAdo;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Reflection;
+
+namespace PrisaRio
+{
+    /// <summary>
+    /// Placed on ComhwalWpSeriesKind enum fields to give the folder each series updates from.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class ComhwalWpSeriesKindAttribute : Attribute
+    {
+        private readonly string _UpdateFolder;
+
+        public ComhwalWpSeriesKindAttribute(string UpdateFolder)
+        {
+            _UpdateFolder = UpdateFolder;
+        }
+
+        public string UpdateFolder {
+            get {
+                return _UpdateFolder;
+            }
+        }
+
+        /// <summary>
+        /// Fails on values that are not named fields or that have no attribute, because it reads
+        /// [0] without checking.
+        /// </summary>
+        public static ComhwalWpSeriesKindAttribute GetAttribute(ComhwalWpSeriesKind Item)
+        {
+            FieldInfo Field = Item.GetType().GetField(((ComhwalWpSeriesKind)Item).ToString());
+            ComhwalWpSeriesKindAttribute[] AttributeWps = (ComhwalWpSeriesKindAttribute[])Field.GetCustomAttributes(typeof(ComhwalWpSeriesKindAttribute), false);
+            return AttributeWps[0];
+        }
+    }
+}
