@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using DoctorGu;
+using JalbeZa;
 using System.IO;
 using Microsoft.Win32;
 using System.Windows.Forms;
@@ -68,6 +68,10 @@ namespace TcpUtil
         public struct Const
         {
             public const string UserIdMustChange = "<<UserIdMustChange>>";
+        }
+
+        public CTcpXml(Enum Type) : this(Type, 0, 0)
+        {
         }
 
         public CTcpXml(Enum Type, int SiteSeq, int GroupSeq)

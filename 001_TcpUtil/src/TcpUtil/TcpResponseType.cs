@@ -1,0 +1,10 @@
+namespace TcpUtil
+{
+    /// <summary>
+    /// 응답의 결과
+    /// </summary>
+    public enum TcpResponseType
+    {
+        Success
+    }
+}

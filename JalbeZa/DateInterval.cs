@@ -1,0 +1,11 @@
+namespace JalbeZa
+{
+    /// <summary>
+    /// CDateTime.DateDiff의 단위
+    /// </summary>
+    public enum DateInterval
+    {
+        Day,
+        Second
+    }
+}

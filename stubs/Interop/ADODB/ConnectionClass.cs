@@ -1,0 +1,7 @@
+// Stand-in for ADO's Connection coclass.
+namespace ADODB
+{
+    public class ConnectionClass : Connection
+    {
+    }
+}

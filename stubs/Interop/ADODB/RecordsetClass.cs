@@ -1,0 +1,7 @@
+// Stand-in for ADO's Recordset coclass.
+namespace ADODB
+{
+    public class RecordsetClass : Recordset
+    {
+    }
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using AutoUpdateUtil;
+using JalbeZa;
+using Xunit;
+
+namespace Tests
+{
+    public class AutoUpdateTests
+    {
+        static readonly DateTime Old = new DateTime(2020, 1, 2, 3, 4, 6);
+
+        /// <summary>
+        /// An update folder: a.txt (by date), data\ (a folder by date, skip* left out), JalbeZa.dll
+        /// (by version) and z.txt (zipped).
+        /// </summary>
+        static string MakeUpdateSource()
+        {
+            string Folder = ProgramRunner.NewFolder();
+            Directory.CreateDirectory(Path.Combine(Folder, "data", "sub"));
+            File.WriteAllText(Path.Combine(Folder, "a.txt"), "new a");
+            File.WriteAllText(Path.Combine(Folder, "data", "d1.txt"), "d1");
+            File.WriteAllText(Path.Combine(Folder, "data", "sub", "d2.txt"), "d2");
+            File.WriteAllText(Path.Combine(Folder, "data", "skipme.txt"), "skip");
+            File.WriteAllText(Path.Combine(Folder, "z.txt"), "zz");
+            File.Copy(Path.Combine(ProgramRunner.BinFolder, "JalbeZa.dll"), Path.Combine(Folder, "JalbeZa.dll"));
+            foreach (string FullPath in Directory.GetFiles(Folder, "*", SearchOption.AllDirectories))
+                File.SetLastWriteTime(FullPath, Old);
+            File.WriteAllText(Path.Combine(Folder, "TOC.xml"), "<body>"
+                + "<item type=\"file\" filename=\"a.txt\" overwriteby=\"date\" />"
+                + "<item type=\"folder\" folder=\"data\" path=\"data\" overwriteby=\"date\" disallowed_file_list=\"skip\" />"
+                + "<item type=\"file\" filename=\"JalbeZa.dll\" overwriteby=\"version\" />"
+                + "<item type=\"file\" filename=\"z.txt\" zip=\"1\" overwriteby=\"date\" />"
+                + "</body>");
+            return Folder;
+        }
+
+        static string GetToc(string Folder)
+        {
+            string ErrMsg;
+            string Toc = CUpdate.GetToc(Path.Combine(Folder, "TOC.xml"), out ErrMsg);
+            Assert.Equal("", ErrMsg);
+            return Toc;
+        }
+
+        [Fact]
+        public void GetToc_expands_folders_zips_entries_and_GetUpdateInfo_lists_the_files_that_differ()
+        {
+            string Source = MakeUpdateSource();
+            XmlDocument Doc = new XmlDocument();
+            Doc.LoadXml(GetToc(Source));
+            var Items = Doc.DocumentElement.ChildNodes.Cast<XmlElement>().ToList();
+
+            Assert.Equal(new[] { "JalbeZa.dll", "_AU_z." + Old.ToString("yyyyMMddHHmmss") + ".zip", "a.txt", "d1.txt", "d2.txt" },
+                Items.Select(e => e.GetAttribute("filename")).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+            XmlElement d2 = Items.Single(e => e.GetAttribute("filename") == "d2.txt");
+            Assert.Equal("data/sub", d2.GetAttribute("folder"));
+            Assert.Equal("2", d2.GetAttribute("filesize"));
+            Assert.Equal(Old.ToString("yyyyMMddHHmmss"), d2.GetAttribute("yyyymmddhhnnss"));
+            Assert.Equal("1.0.0.0", Items.Single(e => e.GetAttribute("filename") == "JalbeZa.dll").GetAttribute("version"));
+            Assert.True(File.Exists(Path.Combine(Source, "_AU_z." + Old.ToString("yyyyMMddHHmmss") + ".zip")));
+
+            string Target = ProgramRunner.NewFolder();
+            File.WriteAllText(Path.Combine(Target, "a.txt"), "old a");
+            File.SetLastWriteTime(Path.Combine(Target, "a.txt"), Old.AddDays(-1));
+            Directory.CreateDirectory(Path.Combine(Target, "data"));
+            File.Copy(Path.Combine(Source, "data", "d1.txt"), Path.Combine(Target, "data", "d1.txt"));
+            File.SetLastWriteTime(Path.Combine(Target, "data", "d1.txt"), Old);
+            File.Copy(Path.Combine(Source, "JalbeZa.dll"), Path.Combine(Target, "JalbeZa.dll"));
+
+            List<CUpdateInfo> List = CUpdate.GetUpdateInfo(Source, Path.Combine(Target, "main.exe"), GetToc(Source));
+
+            Assert.Equal(new[] { "a.txt", "d2.txt", "_AU_z." + Old.ToString("yyyyMMddHHmmss") + ".zip" }, List.Select(u => u.FileName).ToArray());
+            Assert.True(List[2].IsZip);
+            Assert.Equal("data/sub", List[1].UpdateFolder);
+            Assert.Equal(Path.Combine(Target, "data", "sub", "d2.txt"), Path.GetFullPath(List[1].FullPathToUpdate));
+        }
+
+        [Fact]
+        public void UpdateFile_makes_the_shortcut_of_a_toc_shortcut_entry()
+        {
+            string Folder = ProgramRunner.NewFolder();
+            string Toc = "<body><item type=\"shortcut\" filename=\"App.lnk\" path=\"" + Folder + "\" target_path=\"main.exe\""
+                + " arguments=\"/auto\" description=\"앱\" /></body>";
+            List<CUpdateInfo> List = CUpdate.GetUpdateInfo(Folder, Path.Combine(Folder, "main.exe"), Toc);
+            CUpdate Update = new CUpdate();
+            Exception Failed = null;
+            Update.FailedToUpdate += (sender, e) => Failed = e.GetException();
+
+            string FullPathToRun, Argument, GroupFolderToOpen;
+            Update.UpdateFile(Path.Combine(Folder, "main.exe"), "", List, out FullPathToRun, out Argument, out GroupFolderToOpen);
+
+            Assert.Null(Failed);
+            Assert.Equal(Folder, GroupFolderToOpen);
+            string Shortcut = File.ReadAllText(Path.Combine(Folder, "App.lnk"));
+            Assert.Contains("TargetPath=" + Folder + @"\main.exe", Shortcut);
+            Assert.Contains("Arguments=/auto", Shortcut);
+            Assert.Contains("Description=앱", Shortcut);
+        }
+
+        /// <summary>
+        /// A main program that writes the arguments it was started with into started.txt.
+        /// </summary>
+        static string MakeMainProgram()
+        {
+            string Folder = ProgramRunner.NewFolder();
+            string Main = Path.Combine(Folder, "main.exe");
+            File.WriteAllText(Main, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/started.txt\"\n");
+            ProgramRunner.Run("chmod", "+x \"" + Main + "\"");
+            File.WriteAllText(Path.Combine(Folder, "a.txt"), "old a");
+            File.SetLastWriteTime(Path.Combine(Folder, "a.txt"), Old.AddDays(-1));
+            return Main;
+        }
+
+        static string MakeUpdateZip()
+        {
+            string Source = MakeUpdateSource();
+            string UpdateFolder = ProgramRunner.NewFolder();
+            new CSharpZipHelper().CreateZip(Path.Combine(UpdateFolder, "Update.zip"), "*", SearchOption.AllDirectories, Source);
+            return UpdateFolder;
+        }
+
+        /// <summary>
+        /// The code tells a bare name from a path by its backslash, so the path is given with one.
+        /// </summary>
+        static string WithBackslash(string FullPath)
+        {
+            return Path.GetDirectoryName(FullPath) + @"\" + Path.GetFileName(FullPath);
+        }
+
+        [Fact]
+        public void AutoUpdate_File_updates_the_main_program_folder_then_starts_it_and_finds_nothing_the_second_time()
+        {
+            string Main = MakeMainProgram();
+            string MainFolder = Path.GetDirectoryName(Main);
+            string UpdateFolder = MakeUpdateZip();
+            string Args = "/UpdateMethod File /UpdateUrl \"" + UpdateFolder + "\" /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+            Assert.Equal("/auto hello\n", File.ReadAllText(Path.Combine(MainFolder, "started.txt")));
+            Assert.Equal("new a", File.ReadAllText(Path.Combine(MainFolder, "a.txt")));
+            Assert.Equal(Old, File.GetLastWriteTime(Path.Combine(MainFolder, "a.txt")));
+            Assert.Equal("d2", File.ReadAllText(Path.Combine(MainFolder, "data", "sub", "d2.txt")));
+            Assert.False(File.Exists(Path.Combine(MainFolder, "data", "skipme.txt")));
+            Assert.Equal("zz", File.ReadAllText(Path.Combine(MainFolder, "z.txt")));
+            Assert.True(File.Exists(Path.Combine(MainFolder, "JalbeZa.dll")));
+
+            File.Delete(Path.Combine(MainFolder, "started.txt"));
+            var Before = Directory.GetFiles(MainFolder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.GetLastWriteTime);
+
+            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+            Assert.Equal("/auto hello\n", File.ReadAllText(Path.Combine(MainFolder, "started.txt")));
+            foreach (var kv in Before)
+                Assert.Equal(kv.Value, File.GetLastWriteTime(kv.Key));
+        }
+
+        [Fact]
+        public void AutoUpdate_shows_its_error_message_with_neither_arguments_nor_config()
+        {
+            using (var Proc = ProgramRunner.Start(ProgramRunner.CopyProgram("AutoUpdate.exe"), ""))
+            {
+                try
+                {
+                    string Window = ProgramRunner.WaitForWindow("알림");
+                    Assert.NotEqual("", Window);
+                    ProgramRunner.Key(Window, "Return");
+                    Assert.True(Proc.WaitForExit(30000));
+                }
+                finally
+                {
+                    if (!Proc.HasExited)
+                        Proc.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void AutoUpdate_reads_AutoUpdateConfig_xml_and_IgnoreXml_lets_the_command_line_win()
+        {
+            string Exe = ProgramRunner.CopyProgram("AutoUpdate.exe");
+            string FromXml = MakeMainProgram();
+            string FromCmd = MakeMainProgram();
+            string UpdateFolder = MakeUpdateZip();
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Exe), "AutoUpdateConfig.xml"), "<config><UpdateMethod>File</UpdateMethod>"
+                + "<UpdateUrl>" + UpdateFolder + "</UpdateUrl><MainProgramFullPath>" + WithBackslash(FromXml) + "</MainProgramFullPath>"
+                + "<MainProgramArguments>xml</MainProgramArguments></config>");
+            string Cmd = "/UpdateMethod File /UpdateUrl \"" + UpdateFolder + "\" /MainProgramFullPath \"" + WithBackslash(FromCmd) + "\" /MainProgramArguments cmd";
+
+            Assert.Equal(0, ProgramRunner.Run(Exe, Cmd));
+            Assert.Equal("/auto xml\n", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromXml), "started.txt")));
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(FromCmd), "started.txt")));
+
+            Assert.Equal(0, ProgramRunner.Run(Exe, Cmd + " /IgnoreXml 1"));
+            Assert.Equal("/auto cmd\n", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromCmd), "started.txt")));
+            Assert.Equal("new a", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromCmd), "a.txt")));
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the suite's programs as a user would (mono, under the test run's X display) and
+    /// answers their message boxes through xdotool.
+    /// </summary>
+    static class ProgramRunner
+    {
+        public static string BinFolder
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        public static string NewFolder()
+        {
+            string Folder = Path.Combine(Path.GetTempPath(), "suite-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            return Folder;
+        }
+
+        /// <summary>
+        /// A folder of its own holding the program with every assembly beside it in the test bin.
+        /// </summary>
+        public static string CopyProgram(string ExeName)
+        {
+            string Folder = NewFolder();
+            foreach (string FullPath in Directory.GetFiles(BinFolder))
+            {
+                if (FullPath.EndsWith(".dll") || FullPath.EndsWith(".exe") || FullPath.EndsWith(".config"))
+                    File.Copy(FullPath, Path.Combine(Folder, Path.GetFileName(FullPath)));
+            }
+            return Path.Combine(Folder, ExeName);
+        }
+
+        public static Process Start(string ExePath, string Arguments)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(ExePath, Arguments);
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = Path.GetDirectoryName(ExePath);
+            return Process.Start(psi);
+        }
+
+        public static int Run(string ExePath, string Arguments, int Seconds = 60)
+        {
+            using (Process Proc = Start(ExePath, Arguments))
+            {
+                if (!Proc.WaitForExit(Seconds * 1000))
+                {
+                    Proc.Kill();
+                    throw new TimeoutException(ExePath + " " + Arguments + " did not end.");
+                }
+                return Proc.ExitCode;
+            }
+        }
+
+        static string XDoTool(string Arguments)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("xdotool", Arguments);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            using (Process Proc = Process.Start(psi))
+            {
+                string Output = Proc.StandardOutput.ReadToEnd();
+                Proc.WaitForExit();
+                return Output.Trim();
+            }
+        }
+
+        /// <summary>
+        /// Waits for a window whose title is Caption and gives its id, or "" when none shows.
+        /// </summary>
+        public static string WaitForWindow(string Caption, int Seconds = 30)
+        {
+            DateTime Until = DateTime.Now.AddSeconds(Seconds);
+            do
+            {
+                foreach (string Id in XDoTool("search --name .").Split('\n'))
+                {
+                    if (Id != "" && XDoTool("getwindowname " + Id) == Caption)
+                        return Id;
+                }
+                Thread.Sleep(300);
+            } while (DateTime.Now < Until);
+            return "";
+        }
+
+        /// <summary>
+        /// Types the text into the window that has the focus.
+        /// </summary>
+        public static void Type(string Text)
+        {
+            XDoTool("type --delay 20 \"" + Text + "\"");
+        }
+
+        /// <summary>
+        /// Presses keys (xdotool key names) in the given window.
+        /// </summary>
+        public static void Key(string WindowId, string Keys)
+        {
+            XDoTool("key --window " + WindowId + " " + Keys);
+        }
+    }
+}
