@@ -1,6 +1,6 @@
 namespace PrisaRio
 {
-    using DoctorGu;
+    using JalbeZa;
     using System;
     using System.Data;
     using System.Data.SqlClient;
@@ -68,7 +68,7 @@ namespace PrisaRio
         public void SaveInternetFileToCache(string Url)
         {
             string localFullPath = CFile.GetTempFileName();
-            DoctorGu.CNet net = new DoctorGu.CNet();
+            JalbeZa.CNet net = new JalbeZa.CNet();
             net.DownloadFile(Url, localFullPath, true);
             this.SaveToCacheMdb(Url, localFullPath);
         }

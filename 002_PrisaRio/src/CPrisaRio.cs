@@ -105,7 +105,7 @@ namespace PrisaRio
             DateTime DatePublished = DateTime.Now;
             switch (Series)
             {
-                case ComhwalWpSeriesKind.ComhwalTestInternet_1:
+                case ComhwalWpSeriesKind.ComhwalBrabeLornet_1:
                     // A publication date this far ahead gives a negative day difference, so this
                     // series never counts up.
                     DatePublished = new DateTime(2999, 12, 31);

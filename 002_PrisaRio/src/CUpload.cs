@@ -1,6 +1,6 @@
 namespace PrisaRio
 {
-    using DoctorGu;
+    using JalbeZa;
     using System;
     using System.IO;
     using System.Reflection;

@@ -1,6 +1,6 @@
 namespace PrisaRio
 {
-    using DoctorGu;
+    using JalbeZa;
     using System;
     using System.ComponentModel;
 
@@ -24,7 +24,8 @@ namespace PrisaRio
         [Description("컴활 채점")]
         Comhwal = 11,
         [Description("워드 채점")]
-        Wp = 12
+        Wp = 12,
+        ComhwalWp
     }
 
     public enum ExamAction

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using DoctorGu;
+using JalbeZa;
 using PrisaRio;
 using MiraRa;
 
@@ -41,7 +41,7 @@ namespace CheckerHelper
             // BookType holds the int value of an edition enum. Several enums start at 0, so a
             // BookType is unique only together with its Series. The lookup in
             // cboBookType_SelectedIndexChanged always matches on both.
-            _aInfo.Add(new SBookInfo { Series = ComhwalWpSeriesKind.기불2011, BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2002, aIsbn = new[] { "978-89-7560-945-9" }
+            _aInfo.Add(new SBookInfo { Series = ComhwalWpSeriesKind.WpBrirovel2011_14, BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2002, aIsbn = new[] { "978-89-7560-945-9" }
                                     , aPrevValueNext = new List<SPrevValueNext>(new[] { GetPrevValueNext(40, 1, "\"용지 여백에 따라 쪽", "테두리의", "위치가\""), GetPrevValueNext(56, 1, "\"'글자 모양' 대화상자에서 글자 색이", "변경된", " 것을\""), GetPrevValueNext(72, 1, " \"한자로 변환할 글자 뒤", "여기서는", "'가격'의\"") })
             });
 
@@ -49,7 +49,7 @@ namespace CheckerHelper
             // number. Every entry is independent, so editing one does not affect the others.
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2011,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                                BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2005,
                                aIsbn = new[] { "978-89-7560-962-6" },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(72, 1, "한자로 변환할 글자 뒤,", "여기서는", "'가격'의"),
@@ -60,7 +60,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2011,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                                BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2007,
                                aIsbn = new[] { "978-89-7560-946-6"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(72, 1, "한자로 변환할 글자 뒤,", "여기서는", " '가격'의"),
@@ -71,7 +71,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2011,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                                BookType = (int)BookTypeWpBrirovel2011._2011_2_Hangul2005,
                                aIsbn = new[] { "978-89-7560-963-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(60, 1, "1번 문장에", "밑줄", " 속성"),
@@ -82,7 +82,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2011,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                                BookType = (int)BookTypeWpBrirovel2011._2011_2_Hangul2007,
                                aIsbn = new[] { "978-89-7560-947-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(76, 1, "문단 첫 글자 장식", "기능을", " 이용해서는"),
@@ -95,7 +95,7 @@ namespace CheckerHelper
             // the page as object and only formats it into the label, so either form works.
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.웰북2011,
+                               Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                                BookType = (int)BookTypeWpElvilio2011._2011_1,
                                aIsbn = new[] { "978-89-01-11038-7"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-053", 1, "글상자를", "만들", " 공간을"),
@@ -106,7 +106,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.웰북2011,
+                               Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                                BookType = (int)BookTypeWpElvilio2011._2011_2,
                                aIsbn = new[] { "978-89-01-11597-9"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(28, 1, "'스타일 목록'에서 '", "아래", "'를 선택하고"),
@@ -117,7 +117,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.웰북2011,
+                               Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                                BookType = (int)BookTypeWpElvilio2011._2011_3,
                                aIsbn = new[] { "978-89-01-11598-6"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(20, 1, "글상자가", "만들어지면", " 글상자"),
@@ -130,7 +130,7 @@ namespace CheckerHelper
             // It is shown as is, in the place where a line number would go.
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2011,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_16,
                                BookType = (int)BookTypeComhwalBrirovel2011._2011_1_Office2003,
                                aIsbn = new[] { "978-89-7560-964-0"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("1편 37", "전문가의 조언 첫번째", "\"1급에 어울리지 않게", "내용", "이 쉬워\""),
@@ -148,7 +148,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2011,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_16,
                                BookType = (int)BookTypeComhwalBrirovel2011._2011_2_Office2003,
                                aIsbn = new[] { "978-89-7560-965-7"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("34", "전문가의 조언 첫번째", "\"마우스로 드래그하여", "열 너비", "를 변경할 수도 있습니다.\""),
@@ -167,7 +167,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2011_2007,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17,
                                BookType = (int)BookTypeComhwalBrirovel2011_2007._2011_1_Office2007,
                                aIsbn = new[] { "978-89-7560-966-4"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("1편 37", "전문가의 조언 첫번째", "\"1급에 어울리지 않게", "내용", "이 쉬워\""),
@@ -185,7 +185,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2011_2007,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17,
                                BookType = (int)BookTypeComhwalBrirovel2011_2007._2011_2_Office2007,
                                aIsbn = new[] { "978-89-7560-967-1"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("34", "전문가의 조언 첫번째", "\"열과 열 사이의 ", "경계선", "을 마우스로 드래그하여\""),
@@ -204,7 +204,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2012,
+                               Series = ComhwalWpSeriesKind.ComhwalElvilio2012_18,
                                BookType = (int)BookTypeComhwalElvilio2012._2012_1,
                                aIsbn = new[] { "978-89-01-12727-9"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-146", "1", "[데이터 표]", "대화상자", "의 행"),
@@ -222,7 +222,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2012,
+                               Series = ComhwalWpSeriesKind.ComhwalElvilio2012_18,
                                BookType = (int)BookTypeComhwalElvilio2012._2012_2,
                                aIsbn = new[] { "978-89-01-12729-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-42", "2", "이름", "정의는", "셀의"),
@@ -239,7 +239,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2012_19,
                                BookType = (int)BookTypeComhwalBrirovel2012._2012_1,
                                aIsbn = new[] { "978-89-6618-208-4"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("1편 32", "1", "\"불러온 데이터는", "표", "형태로\""),
@@ -258,7 +258,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2012_19,
                                BookType = (int)BookTypeComhwalBrirovel2012._2012_2,
                                aIsbn = new[] { "978-89-6618-209-1"  },
                                    aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("32", "1", "\"2. '텍스트 마법사", "3단계", "중 1단계' 대화상자에서\""),
@@ -276,7 +276,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2012,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2012_20,
                                BookType = (int)BookTypeWpBrirovel2012._2012_1_Hangul2005,
                                aIsbn = new[] { "978-89-6618-204-6"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(40, 1, "\"용지 여백에 따라 쪽", "테두리의", "위치가\""),
@@ -293,7 +293,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2012,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2012_20,
                                BookType = (int)BookTypeWpBrirovel2012._2012_1_Hangul2007,
                                aIsbn = new[] { "978-89-6618-205-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(40, 1, "\"용지 여백에 따라 쪽", "테두리의", "위치가\""),
@@ -312,7 +312,7 @@ namespace CheckerHelper
             // no part in picking the question.
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.웰북2012,
+                               Series = ComhwalWpSeriesKind.WpElvilio2012_21,
                                BookType = (int)BookTypeWpElvilio2012._2012_1,
                                aIsbn = new[] { "978-89-01-12732-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-35", 2, "문제지의 내용대로", "문서를", "입력하고"),
@@ -329,7 +329,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.사이버2013,
+                               Series = ComhwalWpSeriesKind.WpCyber2013_22,
                                BookType = (int)BookTypeWpCyber2013._2013,
                                aIsbn = new[] { "978-89-315-5191-4"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("162", "8", "벤처기업의", "빠른", "성장세는"),
@@ -347,7 +347,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2013,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2013_23,
                                BookType = (int)BookTypeWpBrirovel2013._2013_Hangul2005,
                                aIsbn = new[] { "978-89-6618-439-2"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(40, 1, "\"용지 여백에 따라 쪽", "테두리의", "위치가\""),
@@ -364,7 +364,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.기불2013,
+                               Series = ComhwalWpSeriesKind.WpBrirovel2013_23,
                                BookType = (int)BookTypeWpBrirovel2013._2013_Hangul2007,
                                aIsbn = new[] { "978-89-6618-440-8"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(40, 1, "\"용지 여백에 따라 쪽", "테두리의", "위치가\""),
@@ -381,7 +381,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013_일사천리,
+                               Series = ComhwalWpSeriesKind.ComhwalElvilio2013_Ilsa_24,
                                BookType = (int)BookTypeComhwalElvilio2013_Ilsa._2013_3,
                                aIsbn = new[] { "978-89-01-15132-8"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("71", "4", "합격여부는", "컴퓨터일반과", "워드의"),
@@ -398,7 +398,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013_기불,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2013_25,
                                BookType = (int)BookTypeComhwalBrirovel2013._2013_1,
                                aIsbn = new[] { "978-89-6618-443-9"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(31, 1, "9. '쿼리 마법사' - '", "정렬 순서", "' 대화상자의"),
@@ -416,7 +416,7 @@ namespace CheckerHelper
 
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013_기불,
+                               Series = ComhwalWpSeriesKind.ComhwalBrirovel2013_25,
                                BookType = (int)BookTypeComhwalBrirovel2013._2013_2,
                                aIsbn = new[] { "978-89-6618-444-6"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(30, 1, "4. '텍스트 마법사 - ", "3단계", "중 2단계' 대화상자에서"),
@@ -433,7 +433,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.웰북2013,
+                               Series = ComhwalWpSeriesKind.WpElvilio2013_26,
                                BookType = (int)BookTypeWpElvilio2013._2013,
                                aIsbn = new[] { "978-89-01-15137-3"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-35", "2", "문제지의 내용대로", "문서를", "입력하고"),
@@ -450,7 +450,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013_속에다있다,
+                               Series = ComhwalWpSeriesKind.ComhwalElvilio2013_27,
                                BookType = (int)BookTypeComhwalElvilio2013_Sok._2013_1,
                                aIsbn = new[] { "978-89-01-15143-4"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-146", "1", "[데이터 표]", "대화상자", "의 행"),
@@ -467,7 +467,7 @@ namespace CheckerHelper
                            });
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.컴활2013_속에다있다,
+                               Series = ComhwalWpSeriesKind.ComhwalElvilio2013_27,
                                BookType = (int)BookTypeComhwalElvilio2013_Sok._2013_2,
                                aIsbn = new[] { "978-89-01-15134-2"  },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext("I-42", "2", "이름", "정의는", "셀의"),
@@ -486,7 +486,7 @@ namespace CheckerHelper
             // the joined list and looks for the typed value among all of them.
             _aInfo.Add(new SBookInfo
                            {
-                               Series = ComhwalWpSeriesKind.영진2014,
+                               Series = ComhwalWpSeriesKind.WpTellevia2014_28,
                                BookType = (int)BookTypeWpTellevia2014._2014,
                                aIsbn = new[] { "978-89-314-4392-9", "978-89-314-4393-6", "978-89-314-4394-3", "978-89-314-4395-0", "978-89-314-4568-8", "978-89-314-4569-5" },
                                aPrevValueNext = new List<SPrevValueNext>(new []{ GetPrevValueNext(187, 4, "초반", "금리", "인상에"),
@@ -690,49 +690,49 @@ namespace CheckerHelper
             // offers the editions of one series.
             switch (CPublisherXml.Series)
             {
-                case ComhwalWpSeriesKind.기불2011:
+                case ComhwalWpSeriesKind.WpBrirovel2011_14:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpBrirovel2011));
                     break;
-                case ComhwalWpSeriesKind.웰북2011:
+                case ComhwalWpSeriesKind.WpElvilio2011_15:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpElvilio2011));
                     break;
-                case ComhwalWpSeriesKind.컴활2011:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2011_16:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2011));
                     break;
-                case ComhwalWpSeriesKind.컴활2011_2007:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2011_2007));
                     break;
-                case ComhwalWpSeriesKind.컴활2012:
+                case ComhwalWpSeriesKind.ComhwalElvilio2012_18:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalElvilio2012));
                     break;
-                case ComhwalWpSeriesKind.컴활2013:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2012_19:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2012));
                     break;
-                case ComhwalWpSeriesKind.기불2012:
+                case ComhwalWpSeriesKind.WpBrirovel2012_20:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpBrirovel2012));
                     break;
-                case ComhwalWpSeriesKind.웰북2012:
+                case ComhwalWpSeriesKind.WpElvilio2012_21:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpElvilio2012));
                     break;
-                case ComhwalWpSeriesKind.기불2013:
+                case ComhwalWpSeriesKind.WpBrirovel2013_23:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpBrirovel2013));
                     break;
-                case ComhwalWpSeriesKind.사이버2013:
+                case ComhwalWpSeriesKind.WpCyber2013_22:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpCyber2013));
                     break;
-                case ComhwalWpSeriesKind.컴활2013_일사천리:
+                case ComhwalWpSeriesKind.ComhwalElvilio2013_Ilsa_24:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalElvilio2013_Ilsa));
                     break;
-                case ComhwalWpSeriesKind.컴활2013_기불:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2013_25:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2013));
                     break;
-                case ComhwalWpSeriesKind.웰북2013:
+                case ComhwalWpSeriesKind.WpElvilio2013_26:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpElvilio2013));
                     break;
-                case ComhwalWpSeriesKind.컴활2013_속에다있다:
+                case ComhwalWpSeriesKind.ComhwalElvilio2013_27:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalElvilio2013_Sok));
                     break;
-                case ComhwalWpSeriesKind.영진2014:
+                case ComhwalWpSeriesKind.WpTellevia2014_28:
                     aEnum = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpTellevia2014));
                     break;
                 // An unlisted series closes the dialog, so no edition can be picked for it.
