@@ -1,4 +1,4 @@
-using DoctorGu;
+using JalbeZa;
 using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.IO;
@@ -151,25 +151,25 @@ namespace ComhwalChecker
 
 			string sOfficeName = "Microsoft Office Excel " + COffice.GetOfficeVersionName(ExcelVersion);
 			ErrMsgIs = sErr2 + "\r\n다음과 같이 변경해야 작업이 가능합니다.\r\n\r\n1. " + sOfficeName + "을 실행합니다.";
-			if(ExcelVersion == OfficeVersion.V2000)
+			if(ExcelVersion == OfficeVersion._09_2000)
 			{
 				ErrMsgIs += "\r\n\r\n2. [도구] - [매크로] - [Visual Basic Editor] 메뉴를 선택할 수 없다면(희미하게 표시) 채점이 불가능합니다. 정품 버전을 설치하세요.\r\n\r\n3. [Visual Basic Editor] 메뉴가 선택 가능하다면 다음 과정을 계속하십시요."
 					+ "\r\n\r\n4. [도구] - [매크로] - [보안] 메뉴를 선택합니다.\r\n\r\n5. [신뢰할 수 있는 원본] 탭을 선택합니다.\r\n\r\n6. [설치된 모든 추가 기능과 서식 파일은 안전한 것으로 신뢰함]을 체크하고 [확인] 단추를 선택합니다.\r\n\r\n7. " + sOfficeName + "을 종료합니다.";
 			}
-			else if(ExcelVersion == OfficeVersion.V2002 || ExcelVersion == OfficeVersion.V2003)
+			else if(ExcelVersion == OfficeVersion._10_2002 || ExcelVersion == OfficeVersion._11_2003)
 			{
 				ErrMsgIs += "\r\n\r\n2. [도구] - [매크로] - [Visual Basic Editor] 메뉴를 선택할 수 없다면(희미하게 표시) 채점이 불가능합니다. 정품 버전을 설치하세요.\r\n\r\n3. [Visual Basic Editor] 메뉴가 선택 가능하다면 다음 과정을 계속하십시요."
 					+ "\r\n\r\n4. [도구] - [매크로] - [보안] 메뉴를 선택합니다.\r\n\r\n5. [신뢰할 수 있는 게시자] 탭을 선택합니다.\r\n\r\n6. [Visual Basic 프로젝트에 안전하게 액세스할 수 있음]을 체크하고 [확인] 단추를 선택합니다."
 					+ "\r\n\r\n7. " + sOfficeName + "을 종료합니다.";
 			}
-			else if(ExcelVersion == OfficeVersion.V2007)
+			else if(ExcelVersion == OfficeVersion._12_2007)
 			{
 				ErrMsgIs += "\r\n\r\n2. [Alt] 키를 누른 상태에서 [F11] 키를 눌러 [Microsoft Visual Basic] 창이 뜨는지 확인해 보세요.\r\n    [Microsoft Visual Basic] 창이 뜨지 않는 것은 오피스 프로그램의 VBA가 설치되어 있지 않기 때문이며, 이 경우 채점이 불가능합니다.\r\n    (오피스를 전체 설치 옵션으로 재설치하면 문제가 해결됩니다.)"
 					+ "\r\n\r\n3. [Alt] 키를 누른 상태에서 Q 키를 눌러 " + sOfficeName + " 창으로 돌아옵니다."
 					+ "\r\n\r\n4. 왼쪽 위의 크고 동그란 Office 단추를 선택합니다.\r\n\r\n5. 메뉴가 펼쳐지면 오른쪽 아래의 [Excel 옵션] 단추를 선택합니다.\r\n\r\n6. Excel 옵션 창이 뜨면 [보안 센터] 탭을 선택합니다.\r\n\r\n7. [보안 센터 설정] 단추를 선택합니다.\r\n\r\n8. 보안 센터 창이 뜨면 [매크로 설정] 탭을 선택합니다.\r\n\r\n9. [VBA 프로젝트 개체 모델에 안전하게 액세스할 수 있음]을 체크하고 [확인] 단추를 선택합니다."
 					+ "\r\n\r\n10. Excel 옵션 창에서 다시 [확인] 단추를 선택합니다.\r\n\r\n11. " + sOfficeName + "을 종료합니다.";
 			}
-			else if(ExcelVersion >= OfficeVersion.V2010)
+			else if(ExcelVersion >= OfficeVersion._14_2010)
 			{
 				ErrMsgIs += "\r\n\r\n2. [Alt] 키를 누른 상태에서 [F11] 키를 눌러 [Microsoft Visual Basic] 창이 뜨는지 확인해 보세요.\r\n    [Microsoft Visual Basic] 창이 뜨지 않는 것은 오피스 프로그램의 VBA가 설치되어 있지 않기 때문이며, 이 경우 채점이 불가능합니다.\r\n    (오피스를 전체 설치 옵션으로 재설치하면 문제가 해결됩니다.)"
 					+ "\r\n\r\n3. [Alt] 키를 누른 상태에서 Q 키를 눌러 " + sOfficeName + " 창으로 돌아옵니다."
@@ -224,7 +224,7 @@ namespace ComhwalChecker
 			for(int c = 0; c < 2; c++)
 			{
 				OfficeVersion tOfVer = (c == 0 ? ExcelVersion : AccessVersion);
-				if(tOfVer == OfficeVersion.V2007)
+				if(tOfVer == OfficeVersion._12_2007)
 				{
 					string sFullPath = (c == 0 ? ExcelFullPath : AccessFullPath);
 					string sCurVer = System.Diagnostics.FileVersionInfo.GetVersionInfo(sFullPath).ToString();

@@ -14,7 +14,7 @@ namespace ComhwalChecker
         public CConfig(int SeriesSeq)
         {
 
-            _AppFolder = DoctorGu.CAssembly.GetFolder(System.Reflection.Assembly.GetExecutingAssembly());
+            _AppFolder = JalbeZa.CAssembly.GetFolder(System.Reflection.Assembly.GetExecutingAssembly());
             _SeriesSeq = SeriesSeq;
         }
         public string ConfigFullPath

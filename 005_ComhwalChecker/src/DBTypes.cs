@@ -1,4 +1,4 @@
-using DoctorGu;
+using JalbeZa;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Access;
 using Microsoft.Vbe.Interop;

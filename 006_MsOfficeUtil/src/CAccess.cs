@@ -3,7 +3,7 @@ using System;
 
 using Microsoft.Office.Interop.Access;
 
-using DoctorGu;
+using JalbeZa;
 
 namespace MsOfficeUtil
 {

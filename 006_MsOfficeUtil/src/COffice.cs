@@ -1,6 +1,6 @@
 using System;
 
-using DoctorGu;
+using JalbeZa;
 
 namespace MsOfficeUtil
 {
