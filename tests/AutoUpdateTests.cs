@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using AutoUpdateUtil;
 using JalbeZa;
@@ -108,11 +109,22 @@ namespace Tests
         {
             string Folder = ProgramRunner.NewFolder();
             string Main = Path.Combine(Folder, "main.exe");
-            File.WriteAllText(Main, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/started.txt\"\n");
+            File.WriteAllText(Main, "#!/bin/sh\ncd \"$(dirname \"$0\")\"\necho \"$@\" > started.tmp\nmv started.tmp started.txt\n");
             ProgramRunner.Run("chmod", "+x \"" + Main + "\"");
             File.WriteAllText(Path.Combine(Folder, "a.txt"), "old a");
             File.SetLastWriteTime(Path.Combine(Folder, "a.txt"), Old.AddDays(-1));
             return Main;
+        }
+
+        /// <summary>
+        /// The arguments the main program was started with; it runs on after AutoUpdate ends, so
+        /// its file is waited for.
+        /// </summary>
+        static string ReadStarted(string MainFolder)
+        {
+            string FullPath = Path.Combine(MainFolder, "started.txt");
+            CFile.WaitForFileCreation(FullPath, 10);
+            return File.ReadAllText(FullPath);
         }
 
         static string MakeUpdateZip()
@@ -131,38 +143,26 @@ namespace Tests
             return Path.GetDirectoryName(FullPath) + @"\" + Path.GetFileName(FullPath);
         }
 
-        [Fact]
-        public void AutoUpdate_File_updates_the_main_program_folder_then_starts_it_and_finds_nothing_the_second_time()
+        /// <summary>
+        /// What an update from MakeUpdateSource leaves in the main program's folder, and the start.
+        /// </summary>
+        static void AssertUpdatedAndStarted(string MainFolder)
         {
-            string Main = MakeMainProgram();
-            string MainFolder = Path.GetDirectoryName(Main);
-            string UpdateFolder = MakeUpdateZip();
-            string Args = "/UpdateMethod File /UpdateUrl \"" + UpdateFolder + "\" /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
-
-            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
-
-            Assert.Equal("/auto hello\n", File.ReadAllText(Path.Combine(MainFolder, "started.txt")));
+            Assert.Equal("/auto hello\n", ReadStarted(MainFolder));
             Assert.Equal("new a", File.ReadAllText(Path.Combine(MainFolder, "a.txt")));
             Assert.Equal(Old, File.GetLastWriteTime(Path.Combine(MainFolder, "a.txt")));
             Assert.Equal("d2", File.ReadAllText(Path.Combine(MainFolder, "data", "sub", "d2.txt")));
             Assert.False(File.Exists(Path.Combine(MainFolder, "data", "skipme.txt")));
             Assert.Equal("zz", File.ReadAllText(Path.Combine(MainFolder, "z.txt")));
             Assert.True(File.Exists(Path.Combine(MainFolder, "JalbeZa.dll")));
-
-            File.Delete(Path.Combine(MainFolder, "started.txt"));
-            var Before = Directory.GetFiles(MainFolder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.GetLastWriteTime);
-
-            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
-
-            Assert.Equal("/auto hello\n", File.ReadAllText(Path.Combine(MainFolder, "started.txt")));
-            foreach (var kv in Before)
-                Assert.Equal(kv.Value, File.GetLastWriteTime(kv.Key));
         }
 
-        [Fact]
-        public void AutoUpdate_shows_its_error_message_with_neither_arguments_nor_config()
+        /// <summary>
+        /// Runs the program, answers the message box titled 알림 and waits for the program to end.
+        /// </summary>
+        static void RunAnsweringMessage(string Exe, string Args)
         {
-            using (var Proc = ProgramRunner.Start(ProgramRunner.CopyProgram("AutoUpdate.exe"), ""))
+            using (var Proc = ProgramRunner.Start(Exe, Args))
             {
                 try
                 {
@@ -179,6 +179,104 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Everything the program copied by ProgramRunner.CopyProgram wrote into its Log folder.
+        /// </summary>
+        static string ReadLog(string Exe)
+        {
+            return string.Concat(Directory.GetFiles(Path.Combine(Path.GetDirectoryName(Exe), "Log")).Select(File.ReadAllText));
+        }
+
+        [Fact]
+        public void AutoUpdate_File_updates_the_main_program_folder_then_starts_it_and_finds_nothing_the_second_time()
+        {
+            string Main = MakeMainProgram();
+            string MainFolder = Path.GetDirectoryName(Main);
+            string UpdateFolder = MakeUpdateZip();
+            string Args = "/UpdateMethod File /UpdateUrl \"" + UpdateFolder + "\" /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+            AssertUpdatedAndStarted(MainFolder);
+
+            File.Delete(Path.Combine(MainFolder, "started.txt"));
+            var Before = Directory.GetFiles(MainFolder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.GetLastWriteTime);
+
+            Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+            Assert.Equal("/auto hello\n", ReadStarted(MainFolder));
+            foreach (var kv in Before)
+                Assert.Equal(kv.Value, File.GetLastWriteTime(kv.Key));
+        }
+
+        [Fact]
+        public void AutoUpdate_shows_its_error_message_with_neither_arguments_nor_config()
+        {
+            RunAnsweringMessage(ProgramRunner.CopyProgram("AutoUpdate.exe"), "");
+        }
+
+        [Fact]
+        public void AutoUpdate_Http_updates_the_main_program_folder_from_the_server_then_starts_it()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                Directory.Move(MakeUpdateSource(), Path.Combine(Server.Folder, "app"));
+                string Main = MakeMainProgram();
+                string Args = "/UpdateMethod Http /UpdateUrl " + Server.UrlHttp + "/app /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+                Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+                AssertUpdatedAndStarted(Path.GetDirectoryName(Main));
+            }
+        }
+
+        [Fact]
+        public void AutoUpdate_Http_with_no_server_tries_TocReceiveTryCount_times_shows_its_message_and_starts_the_main_program()
+        {
+            string Exe = ProgramRunner.CopyProgram("AutoUpdate.exe");
+            string Main = MakeMainProgram();
+            string Args = "/UpdateMethod Http /UpdateUrl http://127.0.0.1:" + StandInServerRunner.FreePort() + "/app /TocReceiveTryCount 3"
+                + " /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+            RunAnsweringMessage(Exe, Args);
+
+            Assert.Equal("/auto hello\n", ReadStarted(Path.GetDirectoryName(Main)));
+            Assert.Equal(new[] { "nTry:0", "nTry:1", "nTry:2" }, Regex.Matches(ReadLog(Exe), "nTry:[0-9]+").Cast<Match>().Select(m => m.Value).ToArray());
+        }
+
+        [Fact]
+        public void AutoUpdate_Tcp_updates_the_main_program_folder_from_the_server_then_starts_it()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                Directory.Move(MakeUpdateSource(), Path.Combine(Server.Folder, "app"));
+                string Main = MakeMainProgram();
+                string Args = "/UpdateMethod Tcp /UpdateUrl 127.0.0.1 /PortMessageSyncToConnect " + Server.PortTcp + " /FolderForUpdate app"
+                    + " /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+                Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args));
+
+                AssertUpdatedAndStarted(Path.GetDirectoryName(Main));
+            }
+        }
+
+        [Fact]
+        public void AutoUpdate_Tcp_for_a_folder_with_no_TOC_shows_the_server_error_text_and_starts_the_main_program()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                string Exe = ProgramRunner.CopyProgram("AutoUpdate.exe");
+                string Main = MakeMainProgram();
+                string Args = "/UpdateMethod Tcp /UpdateUrl 127.0.0.1 /PortMessageSyncToConnect " + Server.PortTcp + " /FolderForUpdate none"
+                    + " /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+                RunAnsweringMessage(Exe, Args);
+
+                Assert.Equal("/auto hello\n", ReadStarted(Path.GetDirectoryName(Main)));
+                Assert.Contains(Path.Combine(Server.Folder, "none", "TOC.xml"), ReadLog(Exe));
+            }
+        }
+
         [Fact]
         public void AutoUpdate_reads_AutoUpdateConfig_xml_and_IgnoreXml_lets_the_command_line_win()
         {
@@ -192,11 +290,11 @@ namespace Tests
             string Cmd = "/UpdateMethod File /UpdateUrl \"" + UpdateFolder + "\" /MainProgramFullPath \"" + WithBackslash(FromCmd) + "\" /MainProgramArguments cmd";
 
             Assert.Equal(0, ProgramRunner.Run(Exe, Cmd));
-            Assert.Equal("/auto xml\n", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromXml), "started.txt")));
+            Assert.Equal("/auto xml\n", ReadStarted(Path.GetDirectoryName(FromXml)));
             Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(FromCmd), "started.txt")));
 
             Assert.Equal(0, ProgramRunner.Run(Exe, Cmd + " /IgnoreXml 1"));
-            Assert.Equal("/auto cmd\n", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromCmd), "started.txt")));
+            Assert.Equal("/auto cmd\n", ReadStarted(Path.GetDirectoryName(FromCmd)));
             Assert.Equal("new a", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FromCmd), "a.txt")));
         }
     }

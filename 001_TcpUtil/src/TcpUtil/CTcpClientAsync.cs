@@ -106,7 +106,9 @@ namespace TcpUtil
             _EndPoint = new DnsEndPoint(_ServerHost, _Port);
             // Uses an IPv4 socket, so the host must resolve to an IPv4 address.
             _Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            _CurrentAsyncResult = _Socket.BeginConnect(_EndPoint, ConnectCallback, _Socket);
+            // .NET Framework hands a DnsEndPoint on to BeginConnect(host, port); Mono's
+            // BeginConnect(DnsEndPoint) never connects.
+            _CurrentAsyncResult = _Socket.BeginConnect(_ServerHost, _Port, ConnectCallback, _Socket);
             _LastTimeTransfered = DateTime.Now;
         }
 
@@ -115,9 +117,10 @@ namespace TcpUtil
         /// </summary>
         void ConnectCallback(IAsyncResult result)
         {
-            // Each Connect() replaces _CurrentAsyncResult, so a callback from an earlier, replaced
-            // attempt returns here and does nothing.
-            if (result != _CurrentAsyncResult)
+            // Each Connect() makes a new socket and passes it as the state, so a callback from an
+            // earlier, replaced attempt returns here and does nothing. (_CurrentAsyncResult is not
+            // compared: the callback may run before BeginConnect has returned it.)
+            if (result.AsyncState != _Socket)
                 return;
             try
             {
@@ -424,17 +427,18 @@ namespace TcpUtil
 
         void Close()
         {
-            if (_Socket == null)
+            // Setting null makes Connected false, so the next SendMessage reconnects, and a
+            // repeated Close does nothing, nor one running at the same time (Dispose while a
+            // failed receive closes).
+            Socket Sck = System.Threading.Interlocked.Exchange(ref _Socket, null);
+            if (Sck == null)
                 return;
 
             // Socket.Shutdown throws on a socket that is not connected.
-            if (_Socket.Connected)
-                _Socket.Shutdown(SocketShutdown.Both);
+            if (Sck.Connected)
+                Sck.Shutdown(SocketShutdown.Both);
 
-            _Socket.Close();
-            // Setting null makes Connected false, so the next SendMessage reconnects, and a
-            // repeated Close does nothing.
-            _Socket = null;
+            Sck.Close();
         }
 
         public void Dispose()

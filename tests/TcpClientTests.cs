@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using JalbeZa;
+using TcpUtil;
+using Xunit;
+
+namespace Tests
+{
+    public class TcpClientTests
+    {
+        /// <summary>
+        /// Accepts one connection and gives everything the client sent until it closed.
+        /// </summary>
+        static Task<byte[]> RecordOneConnection(out int Port)
+        {
+            TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+            Listener.Start();
+            Port = ((IPEndPoint)Listener.LocalEndpoint).Port;
+            return Task.Run(() =>
+            {
+                using (TcpClient Client = Listener.AcceptTcpClient())
+                {
+                    Listener.Stop();
+                    return CFile.GetByteFromStream(Client.GetStream());
+                }
+            });
+        }
+
+        static T Wait<T>(TaskCompletionSource<T> Source)
+        {
+            Assert.True(Source.Task.Wait(10000), "no answer within 10 seconds");
+            return Source.Task.Result;
+        }
+
+        [Fact]
+        public void CTcpClientSync_Connect_tries_ConnectionTryCount_times_then_fails_with_the_host_and_port()
+        {
+            int Port = StandInServerRunner.FreePort();
+            using (CTcpClientSync Client = new CTcpClientSync("127.0.0.1", Port, 5))
+            {
+                Stopwatch Watch = Stopwatch.StartNew();
+                Exception ex = Assert.Throws<Exception>(() => Client.Connect(3));
+
+                Assert.EndsWith(" 127.0.0.1:" + Port, ex.Message);
+                Assert.InRange(Watch.Elapsed.TotalSeconds, 2, 10);
+            }
+        }
+
+        [Fact]
+        public void CTcpClientSync_gets_the_reply_to_its_message_and_a_file_equal_to_the_servers()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            using (CTcpClientSync Client = new CTcpClientSync("127.0.0.1", Server.PortTcp, 5))
+            {
+                byte[] Data = Enumerable.Range(0, 100000).Select(i => (byte)(i * 7)).ToArray();
+                Directory.CreateDirectory(Path.Combine(Server.Folder, "upd"));
+                File.WriteAllBytes(Path.Combine(Server.Folder, "upd", "파일.bin"), Data);
+                Client.Connect(1);
+
+                CTcpXml Request = new CTcpXml(MessageType.RequestTest) { Value = "값" };
+                CTcpXml Reply = CTcpCommon.ReceiveAsTcpXmlSingle(Client.SendMessage(Request)[0]);
+                Assert.Equal((Enum)MessageType.ResponseTest, Reply.Type);
+                Assert.Equal(Request.Seq, Reply.OriginalSeq);
+                Assert.Equal("값", Reply.Value);
+
+                Client.SendMessage(new CTcpXml(MessageType.RequestFileForUpdate2) { Folder = "upd", FileName = "파일.bin" });
+                string Received = Path.Combine(ProgramRunner.NewFolder(), "received.bin");
+                Client.WriteFileFromStream(0, Received, Data.Length);
+                Assert.Equal(Data, File.ReadAllBytes(Received));
+            }
+        }
+
+        [Fact]
+        public void CTcpClientSync_SendFile2_and_SendStream2_deliver_the_message_then_the_bytes()
+        {
+            int Port;
+            Task<byte[]> Recorded = RecordOneConnection(out Port);
+            string FullPath = Path.Combine(ProgramRunner.NewFolder(), "a.bin");
+            File.WriteAllBytes(FullPath, new byte[] { 1, 2, 3 });
+
+            using (CTcpClientSync Client = new CTcpClientSync("127.0.0.1", Port, 5))
+            {
+                Client.Connect();
+                Client.SendFile2(new CTcpXml(MessageType.RequestFileForUpdate2) { Folder = "f", FileName = "a.bin", FileSize = 3 }, new FileInfo(FullPath));
+                Client.SendStream2(new CTcpXml(MessageType.RequestFileForUpdate2) { Folder = "f", FileName = "b.bin", FileSize = 2 }, new MemoryStream(new byte[] { 9, 8, 7 }));
+            }
+
+            Assert.True(Recorded.Wait(10000));
+            MemoryStream Strm = new MemoryStream(Recorded.Result);
+            Assert.Equal("a.bin", CTcpCommon.ReceiveAsTcpXmlSingle(Strm).FileName);
+            Assert.Equal(new byte[] { 1, 2, 3 }, new BinaryReader(Strm).ReadBytes(3));
+            Assert.Equal("b.bin", CTcpCommon.ReceiveAsTcpXmlSingle(Strm).FileName);
+            Assert.Equal(new byte[] { 9, 8 }, new BinaryReader(Strm).ReadBytes(3));
+        }
+
+        [Fact]
+        public void CTcpClientAsync_sends_a_message_given_before_connecting_once_connected_and_matches_the_reply_to_its_handler()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            using (CTcpClientAsync Client = new CTcpClientAsync("127.0.0.1", Server.PortTcp, 10))
+            {
+                var Received = new TaskCompletionSource<CTcpXml>();
+                Client.OnReceive += (sender, e) => Received.TrySetResult(e.TcpXml);
+
+                Client.SendMessage(new CTcpXml(MessageType.RequestTest) { Value = "before" });
+                Assert.Equal("before", Wait(Received).Value);
+                Assert.True(Client.Connected);
+
+                Client.SendPing();
+                CTcpXml Request = new CTcpXml(MessageType.RequestTest) { Value = "값" };
+                var Replied = new TaskCompletionSource<CTcpReceiveEventArgs>();
+                Client.SendMessage(Request, (sender, e) => Replied.TrySetResult(e), 10);
+
+                CTcpReceiveEventArgs Reply = Wait(Replied);
+                Assert.False(Reply.TimeoutRaised);
+                Assert.Equal((Enum)MessageType.ResponseTest, Reply.TcpXml.Type);
+                Assert.Equal(Request.Seq, Reply.TcpXml.OriginalSeq);
+                Assert.Equal("값", Reply.TcpXml.Value);
+            }
+        }
+
+        [Fact]
+        public void CTcpClientAsync_raises_TimeoutRaised_for_an_unanswered_message_and_SendPing_sends_one_byte()
+        {
+            int Port;
+            Task<byte[]> Recorded = RecordOneConnection(out Port);
+            CTcpXml Request = new CTcpXml(MessageType.RequestTest) { Value = "x" };
+            var Replied = new TaskCompletionSource<CTcpReceiveEventArgs>();
+
+            using (CTcpClientAsync Client = new CTcpClientAsync("127.0.0.1", Port, 10))
+            {
+                var Connected = new TaskCompletionSource<bool>();
+                Client.OnConnect += (sender, e) => Connected.TrySetResult(true);
+                Client.Connect();
+                Wait(Connected);
+
+                Client.SendMessage(Request, (sender, e) => Replied.TrySetResult(e), 1);
+                Assert.True(Wait(Replied).TimeoutRaised);
+                Assert.Null(Replied.Task.Result.TcpXml);
+
+                Client.SendPing();
+                Thread.Sleep(500);
+            }
+
+            Assert.True(Recorded.Wait(10000));
+            byte[] Message = CFile.GetByteFromString(Request.ClassToXmlString(true));
+            Assert.Equal(Message.Concat(new byte[] { 0x04 }).ToArray(), Recorded.Result);
+        }
+    }
+}
