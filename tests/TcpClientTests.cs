@@ -33,10 +33,15 @@ namespace Tests
             });
         }
 
+        static T Wait<T>(Task<T> Task)
+        {
+            Assert.True(Task.Wait(10000), "no answer within 10 seconds");
+            return Task.Result;
+        }
+
         static T Wait<T>(TaskCompletionSource<T> Source)
         {
-            Assert.True(Source.Task.Wait(10000), "no answer within 10 seconds");
-            return Source.Task.Result;
+            return Wait(Source.Task);
         }
 
         [Fact]
@@ -92,8 +97,7 @@ namespace Tests
                 Client.SendStream2(new CTcpXml(MessageType.RequestFileForUpdate2) { Folder = "f", FileName = "b.bin", FileSize = 2 }, new MemoryStream(new byte[] { 9, 8, 7 }));
             }
 
-            Assert.True(Recorded.Wait(10000));
-            MemoryStream Strm = new MemoryStream(Recorded.Result);
+            MemoryStream Strm = new MemoryStream(Wait(Recorded));
             Assert.Equal("a.bin", CTcpCommon.ReceiveAsTcpXmlSingle(Strm).FileName);
             Assert.Equal(new byte[] { 1, 2, 3 }, new BinaryReader(Strm).ReadBytes(3));
             Assert.Equal("b.bin", CTcpCommon.ReceiveAsTcpXmlSingle(Strm).FileName);
@@ -142,16 +146,16 @@ namespace Tests
                 Wait(Connected);
 
                 Client.SendMessage(Request, (sender, e) => Replied.TrySetResult(e), 1);
-                Assert.True(Wait(Replied).TimeoutRaised);
-                Assert.Null(Replied.Task.Result.TcpXml);
+                CTcpReceiveEventArgs Timeout = Wait(Replied);
+                Assert.True(Timeout.TimeoutRaised);
+                Assert.Null(Timeout.TcpXml);
 
                 Client.SendPing();
                 Thread.Sleep(500);
             }
 
-            Assert.True(Recorded.Wait(10000));
             byte[] Message = CFile.GetByteFromString(Request.ClassToXmlString(true));
-            Assert.Equal(Message.Concat(new byte[] { 0x04 }).ToArray(), Recorded.Result);
+            Assert.Equal(Message.Concat(new byte[] { 0x04 }).ToArray(), Wait(Recorded));
         }
     }
 }

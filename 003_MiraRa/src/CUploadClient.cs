@@ -272,6 +272,10 @@ namespace MiraRa
                 // thread.
                 mSyncContext.Post(this.OnUploadCompleted, et);
             }
+
+            // Closing the response gives its connection back; two unclosed ones leave every later
+            // request to the same server waiting.
+            oResponse.Close();
         }
 
         /// <summary>
