@@ -1,3 +1,5 @@
+// Stand-in for the update web page (UpdateXml.aspx and the files beside it) and the site's
+// /tool/Upload.aspx, /tool/CopyUploaded.aspx and /tool/UserHostAddress.aspx, over the served folder.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

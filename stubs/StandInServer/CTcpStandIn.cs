@@ -1,3 +1,4 @@
+// Stand-in for the middle server's update messages over TCP, over the served folder.
 using System;
 using System.IO;
 using System.Net.Sockets;
