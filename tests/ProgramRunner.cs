@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace Tests
@@ -73,6 +74,14 @@ namespace Tests
         }
 
         /// <summary>
+        /// The titles of all windows; Mono gives each control a window titled with its text.
+        /// </summary>
+        public static string[] GetWindowNames()
+        {
+            return XDoTool("search --name .").Split('\n').Where(Id => Id != "").Select(Id => XDoTool("getwindowname " + Id)).ToArray();
+        }
+
+        /// <summary>
         /// Waits for a window whose title is Caption and gives its id, or "" when none shows.
         /// </summary>
         public static string WaitForWindow(string Caption, int Seconds = 30)
@@ -96,6 +105,36 @@ namespace Tests
         public static void Type(string Text)
         {
             XDoTool("type --delay 20 \"" + Text + "\"");
+        }
+
+        /// <summary>
+        /// Gives the window the keyboard focus, so that Type and Press reach it.
+        /// </summary>
+        public static void Focus(string WindowId)
+        {
+            XDoTool("windowfocus " + WindowId);
+            Thread.Sleep(300);
+        }
+
+        /// <summary>
+        /// Presses keys (xdotool key names) through the X server into the window that has the focus.
+        /// </summary>
+        public static void Press(string Keys)
+        {
+            XDoTool("key --delay 50 " + Keys);
+            Thread.Sleep(300);
+        }
+
+        /// <summary>
+        /// Hangul typed by xdotool never reaches a Mono window; X's own input method enters it, as a Korean
+        /// input method would: the programs started afterwards read XCOMPOSEFILE, which composes word N of
+        /// Words from the keys Pause and N, pressed with Press.
+        /// </summary>
+        public static void SetComposedWords(params string[] Words)
+        {
+            string FullPath = Path.Combine(NewFolder(), "Compose");
+            File.WriteAllLines(FullPath, Words.Select((Word, i) => "<Pause> <" + (i + 1) + "> : \"" + Word + "\""));
+            Environment.SetEnvironmentVariable("XCOMPOSEFILE", FullPath);
         }
 
         /// <summary>

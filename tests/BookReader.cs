@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using System.Threading;
+
+namespace Tests
+{
+    /// <summary>
+    /// The owner of the second edition of Publisher.xml's series (14: "2011년 1급 한글2005"), who answers
+    /// CheckerHelper's book check from the question its dialog shows.
+    /// </summary>
+    static class BookReader
+    {
+        public const string Isbn = "978-89-7560-962-6";
+
+        /// <summary>
+        /// The page each question of the edition quotes, and the word of its blank. Call
+        /// ProgramRunner.SetComposedWords(Words) before CheckerHelper starts.
+        /// </summary>
+        static readonly string[] Pages = { "72쪽", "104쪽", "134쪽", "172쪽" };
+        public static readonly string[] Words = { "여기서는", "내용이", "각주가", "부분" };
+
+        /// <summary>
+        /// Waits for the dialog until it shows the first edition's question, and gives its window.
+        /// </summary>
+        public static string WaitForDialog()
+        {
+            string Window = ProgramRunner.WaitForWindow("독자 인증");
+            for (int i = 0; i < 100 && !ProgramRunner.GetWindowNames().Any(Name => Name.Contains("번째 줄: ")); i++)
+                Thread.Sleep(300);
+            return Window;
+        }
+
+        /// <summary>
+        /// Chooses the second edition in the dialog's list, which has the focus.
+        /// </summary>
+        public static void ChooseEdition(string Window)
+        {
+            ProgramRunner.Focus(Window);
+            ProgramRunner.Press("Down");
+        }
+
+        /// <summary>
+        /// The number of the word that the question shown asks for (ProgramRunner.SetComposedWords).
+        /// </summary>
+        public static int GetWordNumber()
+        {
+            string Question = ProgramRunner.GetWindowNames().First(Name => Pages.Any(Page => Name.StartsWith(Page + " ")));
+            return Array.FindIndex(Pages, Page => Question.StartsWith(Page + " ")) + 1;
+        }
+
+        public static void Answer(string Window)
+        {
+            ChooseEdition(Window);
+            ProgramRunner.Press("Tab");
+            ProgramRunner.Type(Isbn);
+            ProgramRunner.Press("Tab Pause " + GetWordNumber() + " Return");
+        }
+    }
+}
