@@ -40,11 +40,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// The number of the word that the question shown asks for (ProgramRunner.SetComposedWords).
+        /// The number of the word that the question shown asks for (ProgramRunner.PressComposed).
         /// </summary>
         public static int GetWordNumber()
         {
-            string Question = ProgramRunner.GetWindowNames().First(Name => Pages.Any(Page => Name.StartsWith(Page + " ")));
+            string Question = null;
+            for (int i = 0; i < 100 && Question == null; i++)
+            {
+                Question = ProgramRunner.GetWindowNames().FirstOrDefault(Name => Pages.Any(Page => Name.StartsWith(Page + " ")));
+                Thread.Sleep(300);
+            }
             return Array.FindIndex(Pages, Page => Question.StartsWith(Page + " ")) + 1;
         }
 
@@ -53,7 +58,9 @@ namespace Tests
             ChooseEdition(Window);
             ProgramRunner.Press("Tab");
             ProgramRunner.Type(Isbn);
-            ProgramRunner.Press("Tab Pause " + GetWordNumber() + " Return");
+            ProgramRunner.Press("Tab");
+            ProgramRunner.PressComposed(GetWordNumber());
+            ProgramRunner.Press("Return");
         }
     }
 }

@@ -24,6 +24,8 @@ namespace Tests
             ProgramRunner.Key(Message, "Return");
             while (ProgramRunner.WaitForWindow("알림", 0) != "")
                 Thread.Sleep(100);
+            // The dialog moves the focus to the box in fault once the message box's loop has ended.
+            Thread.Sleep(1000);
             Assert.False(Proc.HasExited);
             ProgramRunner.Focus(Window);
         }
@@ -39,7 +41,9 @@ namespace Tests
                     BookReader.ChooseEdition(Window);
                     ProgramRunner.Press("Tab");
                     ProgramRunner.Type("978-89-7560-945-9");
-                    ProgramRunner.Press("Tab Pause " + BookReader.GetWordNumber() + " Return");
+                    ProgramRunner.Press("Tab");
+                    ProgramRunner.PressComposed(BookReader.GetWordNumber());
+                    ProgramRunner.Press("Return");
                     AssertRefused(Proc, Window);
 
                     // The ISBN box has the focus again. The word is composed only in a new window, so a wrong word is

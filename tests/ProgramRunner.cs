@@ -128,13 +128,23 @@ namespace Tests
         /// <summary>
         /// Hangul typed by xdotool never reaches a Mono window; X's own input method enters it, as a Korean
         /// input method would: the programs started afterwards read XCOMPOSEFILE, which composes word N of
-        /// Words from the keys Pause and N, pressed with Press.
+        /// Words from the keys Pause and N (PressComposed).
         /// </summary>
         public static void SetComposedWords(params string[] Words)
         {
             string FullPath = Path.Combine(NewFolder(), "Compose");
             File.WriteAllLines(FullPath, Words.Select((Word, i) => "<Pause> <" + (i + 1) + "> : \"" + Word + "\""));
             Environment.SetEnvironmentVariable("XCOMPOSEFILE", FullPath);
+        }
+
+        /// <summary>
+        /// Enters word Number of SetComposedWords into the box that has the focus. X's input method composes for
+        /// the box that had the focus when the program read the keys, so the program is first left to settle.
+        /// </summary>
+        public static void PressComposed(int Number)
+        {
+            Thread.Sleep(1000);
+            Press("Pause " + Number);
         }
 
         /// <summary>
