@@ -78,6 +78,24 @@ namespace Tests
         }
 
         [Fact]
+        public void An_internet_file_saved_to_the_cache_reads_back_as_a_local_file()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                byte[] Image = Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray();
+                Directory.CreateDirectory(Path.Combine(Server.Folder, "images"));
+                File.WriteAllBytes(Path.Combine(Server.Folder, "images", "logo.png"), Image);
+                string Url = Server.UrlHttp + "/images/logo.png";
+                CCacheToAccess Cache = new CCacheToAccess(CopyCacheMdb(), false);
+
+                Assert.Equal("", Cache.GetCachedInternetFullPath(Url));
+                Cache.SaveInternetFileToCache(Url);
+
+                Assert.Equal(Image, File.ReadAllBytes(Cache.GetCachedInternetFullPath(Url)));
+            }
+        }
+
+        [Fact]
         public void A_missing_cache_file_is_refused_with_its_message()
         {
             string FullPath = Path.Combine(ProgramRunner.NewFolder(), "Cache.mdb");

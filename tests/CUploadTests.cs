@@ -84,5 +84,21 @@ namespace Tests
             Assert.Equal("images/c.png", File.ReadAllText(Path.Combine(Folder, Copied.Groups["Name"].Value)));
             Assert.True(File.Exists(Path.Combine(Site, "images", "c.png")));
         }
+
+        [Fact]
+        public void CopyImgSrcBackground_copies_an_image_from_a_web_address_into_the_upload_folder()
+        {
+            string Site = MakeSite("PublicData/Board_Content/x");
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                File.WriteAllText(Path.Combine(Server.Folder, "d.png"), "served d.png");
+
+                string Html = WebSite.Create(Site).Run(Url => CUpload.CopyImgSrcBackground("<img src=\"" + Url + "\" />",
+                    CopyImgSrcTypes.CopyStartsWithHttp, UploadTypes.Board_Content, true), Server.UrlHttp + "/d.png");
+
+                Assert.Equal("<img src=\"/PublicData/Board_Content/d.png\" />", Html);
+                Assert.Equal("served d.png", File.ReadAllText(Path.Combine(Site, "PublicData", "Board_Content", "d.png")));
+            }
+        }
     }
 }

@@ -25,8 +25,16 @@ namespace Tests
         /// </summary>
         public T Run<T>(Func<T> Job)
         {
+            return Run(Argument => Job(), "");
+        }
+
+        /// <summary>
+        /// The same, handing Job the text it needs.
+        /// </summary>
+        public T Run<T>(Func<string, T> Job, string Argument)
+        {
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", "", new StringWriter()));
-            return Job();
+            return Job(Argument);
         }
     }
 }
