@@ -39,11 +39,6 @@ namespace TcpUtil
         /// aPort must have at least as many entries as aServerHost, since Connect reads aPort by
         /// the same index. A timeout of 30 seconds becomes 30000 ms on each client.
         /// </summary>
-        public CTcpClientSync(string ServerHost, int Port, int ReceiveTimeoutInSeconds)
-            : this(new string[] { ServerHost }, new int[] { Port }, ReceiveTimeoutInSeconds)
-        {
-        }
-
         public CTcpClientSync(string[] aServerHost, int[] aPort, int ReceiveTimeoutInSeconds)
         {
             this._aServerHost = aServerHost;
@@ -69,6 +64,11 @@ namespace TcpUtil
                 tcpClient.ReceiveTimeout = ReceiveTimeoutInSeconds * 1000;
                 _aTcpClient.Add(tcpClient);
             }
+        }
+
+        public CTcpClientSync(string ServerHost, int Port, int ReceiveTimeoutInSeconds)
+            : this(new string[] { ServerHost }, new int[] { Port }, ReceiveTimeoutInSeconds)
+        {
         }
 
         public void Connect()

@@ -103,6 +103,9 @@ namespace ADODB
 
         static DataTypeEnum GetAdoType(Type DotNetType)
         {
+            if (DotNetType == typeof(string))
+                return DataTypeEnum.adVarWChar;
+
             foreach (DataTypeEnum AdoType in Enum.GetValues(typeof(DataTypeEnum)))
             {
                 if (GetDotNetType(AdoType) == DotNetType)

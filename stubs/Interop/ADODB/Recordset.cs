@@ -110,7 +110,7 @@ namespace ADODB
         /// <summary>
         /// Persists the recordset as XML with its schema, such that Open reads it back.
         /// </summary>
-        public void Save(string Destination, PersistFormatEnum PersistFormat = PersistFormatEnum.adPersistADTG)
+        public void Save(string Destination, PersistFormatEnum PersistFormat)
         {
             if (File.Exists(Destination))
                 throw new IOException("File already exists.");

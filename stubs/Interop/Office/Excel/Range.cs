@@ -1,5 +1,4 @@
-// Stand-in for Excel's Range object. The callers only read the number format of a new cell, which
-// a Korean Excel names "G/표준" (General).
+// Stand-in for Excel's Range object: a cell and the number format set on it.
 namespace Microsoft.Office.Interop.Excel
 {
     public class Range
@@ -9,9 +8,6 @@ namespace Microsoft.Office.Interop.Excel
             get { return new Range(); }
         }
 
-        public string NumberFormatLocal
-        {
-            get { return "G/표준"; }
-        }
+        public string NumberFormatLocal { get; set; }
     }
 }

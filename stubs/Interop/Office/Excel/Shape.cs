@@ -1,7 +1,5 @@
 // Stand-in for Excel's Shape object: a box with its text, or a connector (ConnectorFormat is null for
-// a box). A box has four connection sites, counted anticlockwise from the top: 1 the middle of the
-// top side, 2 of the left, 3 of the bottom, 4 of the right.
-using System.Drawing;
+// a box).
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Excel
@@ -15,7 +13,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             this.AutoShapeType = AutoShapeType;
             if (ConnectorType.HasValue)
-                ConnectorFormat = new ConnectorFormat(this, ConnectorType.Value);
+                ConnectorFormat = new ConnectorFormat(ConnectorType.Value);
 
             this.Left = Left;
             this.Top = Top;
@@ -25,10 +23,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get; set; }
         public MsoAutoShapeType? AutoShapeType { get; private set; }
-        public float Left { get; set; }
-        public float Top { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        public float Left { get; private set; }
+        public float Top { get; private set; }
+        public float Width { get; private set; }
+        public float Height { get; private set; }
         public ConnectorFormat ConnectorFormat { get; private set; }
 
         public TextFrame TextFrame
@@ -39,13 +37,6 @@ namespace Microsoft.Office.Interop.Excel
         public LineFormat Line
         {
             get { return _Line; }
-        }
-
-        internal PointF GetConnectionSite(int Site)
-        {
-            PointF[] Sites = { new PointF(Left + Width / 2, Top), new PointF(Left, Top + Height / 2),
-                new PointF(Left + Width / 2, Top + Height), new PointF(Left + Width, Top + Height / 2) };
-            return Sites[Site - 1];
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Excel's Shapes collection: the shapes drawn on a worksheet in drawing order, found
-// by name or by number from 1.
+// by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,24 +11,17 @@ namespace Microsoft.Office.Interop.Excel
     {
         readonly List<Shape> _List = new List<Shape>();
 
-        public int Count
-        {
-            get { return _List.Count; }
-        }
-
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height)
         {
             return Add(new Shape(Type, null, Left, Top, Width, Height));
         }
 
         /// <summary>
-        /// A connector from (BeginX, BeginY) to (EndX, EndY); its ends move to the shapes it is connected to.
+        /// A connector from (BeginX, BeginY) to (EndX, EndY).
         /// </summary>
         public Shape AddConnector(MsoConnectorType Type, float BeginX, float BeginY, float EndX, float EndY)
         {
-            Shape shp = new Shape(null, Type, 0, 0, 0, 0);
-            shp.ConnectorFormat.Place(BeginX, BeginY, EndX, EndY);
-            return Add(shp);
+            return Add(new Shape(null, Type, Math.Min(BeginX, EndX), Math.Min(BeginY, EndY), Math.Abs(EndX - BeginX), Math.Abs(EndY - BeginY)));
         }
 
         Shape Add(Shape shp)
@@ -40,9 +33,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Shape Item(object Index)
         {
-            if (!(Index is string))
-                return _List[Convert.ToInt32(Index) - 1];
-
             Shape Found = _List.Find(shp => shp.Name == (string)Index);
             if (Found == null)
                 throw new ArgumentException("The item with the specified name wasn't found.");

@@ -9,11 +9,6 @@ namespace Microsoft.Office.Interop.Word
     {
         readonly List<Document> _List = new List<Document>();
 
-        public int Count
-        {
-            get { return _List.Count; }
-        }
-
         public Document this[object Index]
         {
             get { return _List[Convert.ToInt32(Index) - 1]; }
