@@ -33,7 +33,7 @@ namespace JalbeZa
         /// </summary>
         public static string GetDescriptionByValue<T>(T Value)
         {
-            var Field = typeof(T).GetField(Value.ToString());
+            var Field = Value.GetType().GetField(Value.ToString());
             if (Field == null)
                 return Value.ToString();
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Reflection;
 
 namespace JalbeZa
@@ -15,9 +14,8 @@ namespace JalbeZa
             var List = new List<CEnumValueNameDescription>();
             foreach (FieldInfo Field in EnumType.GetFields(BindingFlags.Public | BindingFlags.Static))
             {
-                var aAttr = (DescriptionAttribute[])Field.GetCustomAttributes(typeof(DescriptionAttribute), false);
-                string Description = (aAttr.Length > 0) ? aAttr[0].Description : Field.Name;
-                List.Add(new CEnumValueNameDescription((Enum)Field.GetValue(null), Field.Name, Description));
+                Enum Value = (Enum)Field.GetValue(null);
+                List.Add(new CEnumValueNameDescription(Value, Field.Name, CEnum.GetDescriptionByValue(Value)));
             }
 
             return List;

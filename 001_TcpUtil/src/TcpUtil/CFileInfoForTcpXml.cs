@@ -1,6 +1,6 @@
 using System;
-using System.Globalization;
 using System.Text.RegularExpressions;
+using JalbeZa;
 
 namespace TcpUtil
 {
@@ -27,7 +27,7 @@ namespace TcpUtil
             }
             if (m.Groups["Time"].Value != "")
             {
-                Info.LastWriteTime = DateTime.ParseExact(m.Groups["Time"].Value, DateFormat, CultureInfo.InvariantCulture);
+                Info.LastWriteTime = CDateTime.GetDateFrom_yyyyMMddHHmmss(m.Groups["Time"].Value);
             }
 
             return Info;
