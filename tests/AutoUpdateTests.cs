@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -15,8 +16,8 @@ namespace Tests
         static readonly DateTime Old = new DateTime(2020, 1, 2, 3, 4, 6);
 
         /// <summary>
-        /// An update folder: a.txt (by date), data\ (a folder by date, skip* left out), JalbeZa.dll
-        /// (by version) and z.txt (zipped).
+        /// An update folder: a.txt (by date), data\ (a folder by date, skip* left out; the list ends
+        /// with ';', as a hand-written one may), JalbeZa.dll (by version) and z.txt (zipped).
         /// </summary>
         static string MakeUpdateSource()
         {
@@ -32,7 +33,7 @@ namespace Tests
                 File.SetLastWriteTime(FullPath, Old);
             File.WriteAllText(Path.Combine(Folder, "TOC.xml"), "<body>"
                 + "<item type=\"file\" filename=\"a.txt\" overwriteby=\"date\" />"
-                + "<item type=\"folder\" folder=\"data\" path=\"data\" overwriteby=\"date\" disallowed_file_list=\"skip\" />"
+                + "<item type=\"folder\" folder=\"data\" path=\"data\" overwriteby=\"date\" disallowed_file_list=\"skip;\" />"
                 + "<item type=\"file\" filename=\"JalbeZa.dll\" overwriteby=\"version\" />"
                 + "<item type=\"file\" filename=\"z.txt\" zip=\"1\" overwriteby=\"date\" />"
                 + "</body>");
@@ -228,6 +229,34 @@ namespace Tests
 
                 AssertUpdatedAndStarted(Path.GetDirectoryName(Main));
             }
+        }
+
+        [Fact]
+        public void AutoUpdate_Http_downloads_an_exe_it_cannot_overwrite_beside_it_once_and_goes_on()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                Directory.CreateDirectory(Path.Combine(Server.Folder, "app"));
+                File.WriteAllText(Path.Combine(Server.Folder, "app", "tool.exe"), "new tool");
+                File.WriteAllText(Path.Combine(Server.Folder, "app", "TOC.xml"), "<body><item type=\"file\" filename=\"tool.exe\" overwriteby=\"always\" /></body>");
+                string Main = MakeMainProgram();
+                string MainFolder = Path.GetDirectoryName(Main);
+                // A running program's file can't be overwritten on Windows; here tool.exe links into a missing folder.
+                ProgramRunner.Run("ln", "-s /none/tool.exe \"" + Path.Combine(MainFolder, "tool.exe") + "\"");
+                string Args = "/UpdateMethod Http /UpdateUrl " + Server.UrlHttp + "/app /MainProgramFullPath \"" + WithBackslash(Main) + "\" /MainProgramArguments hello";
+
+                Assert.Equal(0, ProgramRunner.Run(Path.Combine(ProgramRunner.BinFolder, "AutoUpdate.exe"), Args, 30));
+
+                Assert.Equal("/auto hello\n", ReadStarted(MainFolder));
+                Assert.Equal("new tool", File.ReadAllText(Path.Combine(MainFolder, "tool (1).exe")));
+                Assert.False(File.Exists(Path.Combine(MainFolder, "tool (2).exe")));
+            }
+        }
+
+        [Fact]
+        public void GetAutoUpdateProc_finds_the_running_program_by_its_name()
+        {
+            Assert.Contains(Process.GetCurrentProcess().Id, AutoUpdate.CCommon.GetAutoUpdateProc().Select(Proc => Proc.Id));
         }
 
         [Fact]

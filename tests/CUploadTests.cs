@@ -61,14 +61,16 @@ namespace Tests
         [Fact]
         public void CopyImgSrcBackground_moves_or_copies_the_named_images_into_the_upload_folder_and_leaves_paths_outside_alone()
         {
-            string Site = MakeSite("ckfinder/userfiles/a.png", "ckfinder/userfiles/b.png", "images/c.png", "outside.png", "PublicData/Board_Content/x");
+            string Site = MakeSite("ckfinder/userfiles/a.png", "ckfinder/userfiles/b.png", "images/c.png", "outside.png", "PublicData/Board_Content/e.png");
 
             string[] Html = WebSite.Create(Site).Run(() => new[]
             {
                 CUpload.CopyImgSrcBackground("<p><img src=\"/ckfinder/userfiles/a.png\" /><img src=\"/images/c.png\" />"
                     + "<img src=\"/ckfinder/userfiles/../../outside.png\" /></p><table background=\"/ckfinder/userfiles/b.png\">",
                     CopyImgSrcTypes.MoveStartsWithUserFiles, UploadTypes.Board_Content, true),
-                CUpload.CopyImgSrcBackground("<img src=\"/images/c.png\" />", CopyImgSrcTypes.CopyAllImgSrc, UploadTypes.Board_Content, false)
+                CUpload.CopyImgSrcBackground("<img src=\"/images/c.png\" />", CopyImgSrcTypes.CopyAllImgSrc, UploadTypes.Board_Content, false),
+                // Saved a second time: the image already lies in the upload folder under its name.
+                CUpload.CopyImgSrcBackground("<img src=\"/PublicData/Board_Content/e.png\" />", CopyImgSrcTypes.MoveAllImgSrc, UploadTypes.Board_Content, true)
             });
 
             string Folder = Path.Combine(Site, "PublicData", "Board_Content");
@@ -83,6 +85,9 @@ namespace Tests
             Assert.True(Copied.Success, Html[1]);
             Assert.Equal("images/c.png", File.ReadAllText(Path.Combine(Folder, Copied.Groups["Name"].Value)));
             Assert.True(File.Exists(Path.Combine(Site, "images", "c.png")));
+
+            Assert.Equal("<img src=\"/PublicData/Board_Content/e.png\" />", Html[2]);
+            Assert.Equal("PublicData/Board_Content/e.png", File.ReadAllText(Path.Combine(Folder, "e.png")));
         }
 
         [Fact]

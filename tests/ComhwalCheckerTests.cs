@@ -117,9 +117,7 @@ namespace Tests
             string ErrMsg, Sp2Url;
 
             Assert.False(CCommon.IsValidOfficeVersion(OfficeVersion._12_2007, OfficeVersion._12_2007, Old, Sp2, out ErrMsg, out Sp2Url));
-            Assert.StartsWith("엑셀 2007(경로: " + Old + ")의 버전(", ErrMsg);
-            Assert.Contains("12.0.6214.1000", ErrMsg);
-            Assert.Contains("SP2(12.0.6423.0)", ErrMsg);
+            Assert.StartsWith("엑셀 2007(경로: " + Old + ")의 버전(12.0.6214.1000)이 SP2(12.0.6423.0)보다 낮습니다.", ErrMsg);
             Assert.Contains("\r\n\r\n" + Sp2Url + "\r\n\r\n", ErrMsg);
             Assert.StartsWith("http://www.microsoft.com/downloads/", Sp2Url);
 

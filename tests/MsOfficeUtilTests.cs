@@ -85,6 +85,34 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Root over A (a leaf), P and Q; P over P1; Q over Q1, Q2 and Q3. P moves right of A with P1,
+        /// and Q's children move as far, so that none of them lands on P1.
+        /// </summary>
+        [Fact]
+        public void COrganization_moves_the_children_of_the_parents_after_a_moved_one_so_that_no_boxes_overlap()
+        {
+            Item Root = new Item("Root");
+            Root.AddChild(new Item("A"));
+            Root.AddChild(new Item("P")).AddChild(new Item("P1"));
+            Item Q = Root.AddChild(new Item("Q"));
+            Q.AddChild(new Item("Q1"));
+            Q.AddChild(new Item("Q2"));
+            Q.AddChild(new Item("Q3"));
+            Excel.Application[] Before = Excel.Application.Running;
+
+            new COrganization(Root).DrawToExcel();
+
+            Excel.Application App = Excel.Application.Running.Except(Before).Single();
+            var Rows = App.Workbooks[1].Worksheets[1].Shapes.Cast<Excel.Shape>().Where(shp => shp.ConnectorFormat == null).GroupBy(shp => shp.Top);
+            foreach (var Row in Rows)
+            {
+                float[] Lefts = Row.Select(shp => shp.Left).OrderBy(Left => Left).ToArray();
+                for (int i = 1; i < Lefts.Length; i++)
+                    Assert.True(Lefts[i] - Lefts[i - 1] >= 80, "boxes at " + Lefts[i - 1] + " and " + Lefts[i] + " on row " + Row.Key);
+            }
+        }
+
         [Fact]
         public void CWord_GetAppAndDocument_opens_the_document_read_only_and_refuses_a_missing_file()
         {

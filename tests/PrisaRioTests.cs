@@ -90,8 +90,8 @@ namespace Tests
             Assert.Contains("<a title=\"처음\" href=\"/\" target=\"\">홈</a>", Items[0]);
             Assert.DoesNotContain("<ul>", Items[0]);
             Assert.Contains("<a title=\"글\" href=\"/board\" target=\"_blank\">게시판</a>", Items[1]);
-            Assert.Contains("<ul><li><a title=\"알림\" href=\"/board/notice\" target=\"_blank\">공지</a></li>" + Environment.NewLine
-                + "<li><a title=\"묻기\" href=\"/board/qna\" target=\"_blank\">질문</a></li>" + Environment.NewLine + "</ul>", Items[1]);
+            Assert.Contains("<ul><li><a title=\"알림\" href=\"/board/notice\" target=\"\">공지</a></li>" + Environment.NewLine
+                + "<li><a title=\"묻기\" href=\"/board/qna\" target=\"\">질문</a></li>" + Environment.NewLine + "</ul>", Items[1]);
             Assert.Contains("<span title=\"지금\">보기</span>", Items[2]);
             Assert.EndsWith("</li></ul>", Items[2]);
         }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Threading;
+using System.Xml;
 using MiraRa;
 using PrisaRio;
 using Xunit;
@@ -82,6 +83,28 @@ namespace Tests
                 Client.UploadFile(UploadTypes.Memo_FileName, 5, "a.txt", null);
 
                 Assert.NotNull(Next<CErrorRaisedEventArgs>(Events).ex);
+            }
+        }
+
+        [Fact]
+        public void CUploadClient_an_error_status_a_page_that_is_not_xml_and_a_server_not_reached_reach_OnErrorRaised()
+        {
+            using (StandInServerRunner Server = new StandInServerRunner())
+            {
+                var Events = new BlockingCollection<object>();
+                // Under /site the tool pages are plain files of the served folder.
+                CUploadClient Client = NewUploadClient(Server.UrlHttp + "/site", Events);
+
+                Client.UploadFile(UploadTypes.Memo_FileName, 5, "a.txt", new byte[] { 1 });
+                Assert.IsType<WebException>(Next<CErrorRaisedEventArgs>(Events).ex);
+
+                Directory.CreateDirectory(Path.Combine(Server.Folder, "site", "tool"));
+                File.WriteAllText(Path.Combine(Server.Folder, "site", "tool", "CopyUploaded.aspx"), "<html><body>서버 오류<br></body></html>");
+                Client.CopyUploaded(UploadTypes.Memo_FileName, 5, 6);
+                Assert.IsType<XmlException>(Next<CErrorRaisedEventArgs>(Events).ex);
+
+                NewUploadClient("http://127.0.0.1:" + StandInServerRunner.FreePort(), Events).UploadFile(UploadTypes.Memo_FileName, 5, "a.txt", new byte[] { 1 });
+                Assert.IsType<WebException>(Next<CErrorRaisedEventArgs>(Events).ex);
             }
         }
 

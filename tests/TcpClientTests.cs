@@ -33,6 +33,24 @@ namespace Tests
             });
         }
 
+        /// <summary>
+        /// Accepts one connection and sends it Data.
+        /// </summary>
+        static int ServeOnce(byte[] Data)
+        {
+            TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+            Listener.Start();
+            Task.Run(() =>
+            {
+                using (TcpClient Client = Listener.AcceptTcpClient())
+                {
+                    Listener.Stop();
+                    Client.GetStream().Write(Data, 0, Data.Length);
+                }
+            });
+            return ((IPEndPoint)Listener.LocalEndpoint).Port;
+        }
+
         static T Wait<T>(Task<T> Task)
         {
             Assert.True(Task.Wait(10000), "no answer within 10 seconds");
@@ -79,6 +97,22 @@ namespace Tests
                 string Received = Path.Combine(ProgramRunner.NewFolder(), "received.bin");
                 Client.WriteFileFromStream(0, Received, Data.Length);
                 Assert.Equal(Data, File.ReadAllBytes(Received));
+            }
+        }
+
+        [Fact]
+        public void CTcpClientSync_WriteFileFromStream_writes_what_the_server_at_the_index_sent()
+        {
+            int[] aPort = new[] { ServeOnce(new byte[] { 1, 2, 3 }), ServeOnce(new byte[] { 7, 8, 9 }) };
+            using (CTcpClientSync Client = new CTcpClientSync(new[] { "127.0.0.1", "127.0.0.1" }, aPort, 5))
+            {
+                string Received = Path.Combine(ProgramRunner.NewFolder(), "received.bin");
+                Client.Connect();
+
+                Client.WriteFileFromStream(0, Received, 3);
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Received));
+                Client.WriteFileFromStream(1, Received, 3);
+                Assert.Equal(new byte[] { 7, 8, 9 }, File.ReadAllBytes(Received));
             }
         }
 
@@ -156,6 +190,31 @@ namespace Tests
 
             byte[] Message = CFile.GetByteFromString(Request.ClassToXmlString(true));
             Assert.Equal(Message.Concat(new byte[] { 0x04 }).ToArray(), Wait(Recorded));
+        }
+
+        [Fact]
+        public void CTcpClientAsync_closes_when_the_server_closes_its_side_and_connects_again_for_the_next_message()
+        {
+            TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+            Listener.Start();
+            using (CTcpClientAsync Client = new CTcpClientAsync("127.0.0.1", ((IPEndPoint)Listener.LocalEndpoint).Port, 10))
+            {
+                var Connected = new TaskCompletionSource<bool>();
+                Client.OnConnect += (sender, e) => Connected.TrySetResult(true);
+                Client.Connect();
+                Listener.AcceptTcpClient().Close();
+                Wait(Connected);
+
+                Assert.True(SpinWait.SpinUntil(() => !Client.Connected, 10000), "still connected");
+                Assert.False(Client.Connection.IsConnected);
+
+                Client.SendMessage(new CTcpXml(MessageType.RequestTest) { Value = "again" });
+                using (TcpClient Second = Listener.AcceptTcpClient())
+                {
+                    Listener.Stop();
+                    Assert.Equal("again", CTcpCommon.ReceiveAsTcpXmlSingle(Second.GetStream()).Value);
+                }
+            }
         }
     }
 }

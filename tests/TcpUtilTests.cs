@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using JalbeZa;
 using TcpUtil;
 using Xunit;
@@ -78,6 +79,25 @@ namespace Tests
 
             Exception ex = Assert.Throws<Exception>(() => ReadBack(Sent));
             Assert.Equal("FileName 값을 지정하지 않았습니다.", ex.Message);
+        }
+
+        [Fact]
+        public void CTcpXml_a_message_that_names_a_class_or_enum_type_this_version_lacks_reads_as_none()
+        {
+            string Xml = new CTcpXml(MessageType.RequestTest).ClassToXmlString(true);
+            foreach (string Unknown in new[] { Xml.Replace("\"TcpUtil.CTcpXml\"", "\"TcpUtil.CTcpXmlNewer\""), Xml.Replace("TcpUtil.MessageType|", "TcpUtil.MessageTypeNewer|") })
+            {
+                Assert.NotEqual(Xml, Unknown);
+                Assert.Null(CTcpCommon.ReceiveAsTcpXmlSingle(new MemoryStream(CFile.GetByteFromString(Unknown))));
+            }
+        }
+
+        [Fact]
+        public void CTcpXml_gives_each_message_its_own_Seq_when_threads_make_them_at_once()
+        {
+            int[] aSeq = new int[200000];
+            System.Threading.Tasks.Parallel.For(0, aSeq.Length, i => aSeq[i] = new CTcpXml(MessageType.RequestTest).Seq);
+            Assert.Equal(aSeq.Length, aSeq.Distinct().Count());
         }
 
         [Fact]

@@ -71,6 +71,7 @@ namespace PrisaRio
             JalbeZa.CNet net = new JalbeZa.CNet();
             net.DownloadFile(Url, localFullPath, true);
             this.SaveToCacheMdb(Url, localFullPath);
+            File.Delete(localFullPath);
         }
 
         public string GetCachedInternetFullPath(string Url)
@@ -89,10 +90,13 @@ namespace PrisaRio
             {
                 ADODB.Recordset recordset = new ADODB.RecordsetClass();
                 recordset.Open(fullPathCacheContent, Missing.Value, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, -1);
+                File.Delete(fullPathCacheContent);
                 return recordset;
             }
 
-            return CDataTable.ReadXml(fullPathCacheContent);
+            DataTable table = CDataTable.ReadXml(fullPathCacheContent);
+            File.Delete(fullPathCacheContent);
+            return table;
         }
 
         public object GetCachedData(string DbName, string ProcName, string ParamList)
@@ -112,6 +116,7 @@ namespace PrisaRio
                     return null;
                 }
                 parameterArray = this.ConvertRsToSqlParameter(DataToConvert);
+                DataToConvert.Close();
             }
             else
             {
@@ -139,6 +144,8 @@ namespace PrisaRio
             rsCache.Find(Filter, 0, ADODB.SearchDirectionEnum.adSearchForward, Missing.Value);
             if (rsCache.EOF)
             {
+                rsCache.Close();
+                conn.Close();
                 throw new Exception(Filter + " 조건에 해당하는 행이 없습니다.");
             }
             rsCache.Delete(ADODB.AffectEnum.adAffectCurrent);

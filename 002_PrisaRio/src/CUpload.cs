@@ -174,9 +174,11 @@ namespace PrisaRio
                             continue;
                         }
                         strBuilder.Append(match.Value.Replace(url, urlDest));
-                        Stream stream = CNet.GetStreamFromUrl(url);
-                        byte[] data = CFile.GetByteFromStream(stream);
-                        CFile.WriteByteToFile(fullPathDestHttp, data);
+                        using (Stream stream = CNet.GetStreamFromUrl(url))
+                        {
+                            byte[] data = CFile.GetByteFromStream(stream);
+                            CFile.WriteByteToFile(fullPathDestHttp, data);
+                        }
                     }
                     else if ((CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveStartsWithUserFiles, CopyImgSrcTypes.CopyStartsWithUserFiles }) && url.StartsWith("/ckfinder/userfiles/", StringComparison.CurrentCultureIgnoreCase))
                         || CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc }))
@@ -185,7 +187,8 @@ namespace PrisaRio
                         string fullPathDest = server.MapPath(urlDest);
                         bool allImgSrc = CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc });
                         if ((!allImgSrc && !IsInFolder(fullPathSrc, server.MapPath("/ckfinder/userfiles/")))
-                            || !IsInFolder(fullPathDest, server.MapPath(FolderDestInUrl)))
+                            || !IsInFolder(fullPathDest, server.MapPath(FolderDestInUrl))
+                            || string.Equals(Path.GetFullPath(fullPathSrc), Path.GetFullPath(fullPathDest), StringComparison.OrdinalIgnoreCase))
                         {
                             strBuilder.Append(match.Value);
                             continue;

@@ -23,14 +23,13 @@ namespace PrisaRio
         }
 
         /// <summary>
-        /// Fails on values that are not named fields or that have no attribute, because it reads
-        /// [0] without checking.
+        /// Fails on values that are not named fields; null for a field that has no attribute.
         /// </summary>
         public static ComhwalWpSeriesKindAttribute GetAttribute(ComhwalWpSeriesKind Item)
         {
             FieldInfo Field = Item.GetType().GetField(((ComhwalWpSeriesKind)Item).ToString());
             ComhwalWpSeriesKindAttribute[] AttributeWps = (ComhwalWpSeriesKindAttribute[])Field.GetCustomAttributes(typeof(ComhwalWpSeriesKindAttribute), false);
-            return AttributeWps[0];
+            return AttributeWps.Length > 0 ? AttributeWps[0] : null;
         }
     }
 }

@@ -106,13 +106,12 @@ namespace PrisaRio
             foreach (var Child in InfoPathParent.Child)
             {
                 string Format = @"<li><a title=""{{Description}}"" href=""{{Url}}"" target=""{{Target}}"">{{Title}}</a></li>";
-                // Children take their target window from the parent's NewWindow, not from their
-                // own NewWindow field.
+                // Each child takes its target window from its own NewWindow.
                 StrChild += Format
                     .Replace("{{Description}}", Child.Description)
                     .Replace("{{Url}}", Child.Url)
                     .Replace("{{Title}}", Child.Title)
-                    .Replace("{{Target}}", InfoPathParent.NewWindow ? "_blank" : "")
+                    .Replace("{{Target}}", Child.NewWindow ? "_blank" : "")
                     + System.Environment.NewLine;
             }
             // The ul wrapper is added only when there are children, so the hover script finds no

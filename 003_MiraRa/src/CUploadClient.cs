@@ -164,10 +164,11 @@ namespace MiraRa
 
             HttpWebRequest oRequest = oInfo.Request;
 
-            Stream oRequestStream = oRequest.EndGetRequestStream(asyncResult);
             try
             {
-                // A null FileContent throws inside this try and is reported through OnErrorRaised.
+                // A server that can't be reached and a null FileContent throw inside this try and
+                // are reported through OnErrorRaised.
+                Stream oRequestStream = oRequest.EndGetRequestStream(asyncResult);
                 oRequestStream.Write(oInfo.FileContent, 0, oInfo.FileContent.Length);
                 oRequestStream.Close();
             }
@@ -182,7 +183,8 @@ namespace MiraRa
                 }
 
                 // No response is requested after a failed write, so OnUploadCompleted never fires
-                // for this upload.
+                // for this upload; the request and its stream are given up.
+                oRequest.Abort();
                 return;
             }
 
@@ -195,87 +197,104 @@ namespace MiraRa
 
             HttpWebRequest oRequest = oInfo.Request;
 
-            HttpWebResponse oResponse = (HttpWebResponse)oRequest.EndGetResponse(asyncResult);
-            Stream oResponseStream = oResponse.GetResponseStream();
-
-            var et = new CUploadClientEventArgs();
-            et.FileContent = oInfo.FileContent;
-            et.Tag = oInfo.Tag;
-            et.Url = oRequest.RequestUri.AbsoluteUri;
-
-            // The reader detects the encoding from a byte order mark.
-            using (XmlReader reader = XmlReader.Create(new StreamReader(oResponseStream, true)))
+            HttpWebResponse oResponse = null;
+            try
             {
-                while (reader.Read())
+                oResponse = (HttpWebResponse)oRequest.EndGetResponse(asyncResult);
+                Stream oResponseStream = oResponse.GetResponseStream();
+
+                var et = new CUploadClientEventArgs();
+                et.FileContent = oInfo.FileContent;
+                et.Tag = oInfo.Tag;
+                et.Url = oRequest.RequestUri.AbsoluteUri;
+
+                // The reader detects the encoding from a byte order mark.
+                using (XmlReader reader = XmlReader.Create(new StreamReader(oResponseStream, true)))
                 {
-                    switch (reader.NodeType)
+                    while (reader.Read())
                     {
-                        case XmlNodeType.Element:
-                            switch (reader.Name)
-                            {
-                                // Only attributes of Return elements are read; if several Return
-                                // elements appear, later values overwrite earlier ones.
-                                case "Return":
-                                    while (reader.MoveToNextAttribute())
-                                    {
-                                        switch (reader.Name)
+                        switch (reader.NodeType)
+                        {
+                            case XmlNodeType.Element:
+                                switch (reader.Name)
+                                {
+                                    // Only attributes of Return elements are read; if several Return
+                                    // elements appear, later values overwrite earlier ones.
+                                    case "Return":
+                                        while (reader.MoveToNextAttribute())
                                         {
-                                            case "IsSuccess":
-                                                // Only "1" means success; a missing IsSuccess
-                                                // attribute leaves it false.
-                                                et.IsSuccess = reader.Value == "1";
-                                                break;
+                                            switch (reader.Name)
+                                            {
+                                                case "IsSuccess":
+                                                    // Only "1" means success; a missing IsSuccess
+                                                    // attribute leaves it false.
+                                                    et.IsSuccess = reader.Value == "1";
+                                                    break;
 
-                                            case "ErrMsg":
-                                                et.ErrMsg = reader.Value;
-                                                break;
+                                                case "ErrMsg":
+                                                    et.ErrMsg = reader.Value;
+                                                    break;
 
-                                            case "Key":
-                                                et.Key = reader.Value;
-                                                break;
+                                                case "Key":
+                                                    et.Key = reader.Value;
+                                                    break;
 
-                                            case "FileName":
-                                                et.FileName = reader.Value;
-                                                break;
+                                                case "FileName":
+                                                    et.FileName = reader.Value;
+                                                    break;
 
-                                            case "FileUrlWithNoDomain":
-                                                et.FileUrlWithNoDomain = reader.Value;
-                                                break;
+                                                case "FileUrlWithNoDomain":
+                                                    et.FileUrlWithNoDomain = reader.Value;
+                                                    break;
 
-                                            default:
-                                                break;
+                                                default:
+                                                    break;
+                                            }
                                         }
-                                    }
-                                    break;
+                                        break;
 
-                                default:
-                                    break;
-                            }
-                            break;
+                                    default:
+                                        break;
+                                }
+                                break;
 
-                        case XmlNodeType.EndElement:
-                        default:
-                            break;
+                            case XmlNodeType.EndElement:
+                            default:
+                                break;
+                        }
                     }
-                }
 
-                // Copy requests carry no content, so they leave the previous file reference
-                // unchanged.
-                if (et.FileContent != null)
-                {
-                    //CUploadClientEventArgs에는 FileContent가 저장되지만 끝난 후에 제거하기 때문에 복사해 둔다.
-                    //양이 많으므로 CUploadClient에는 FileContent 참조만 추가한다.
-                    _FileContentOld = et.FileContent;
-                }
+                    // Copy requests carry no content, so they leave the previous file reference
+                    // unchanged.
+                    if (et.FileContent != null)
+                    {
+                        //CUploadClientEventArgs에는 FileContent가 저장되지만 끝난 후에 제거하기 때문에 복사해 둔다.
+                        //양이 많으므로 CUploadClient에는 FileContent 참조만 추가한다.
+                        _FileContentOld = et.FileContent;
+                    }
 
-                // Posted to the captured context, so the handler runs there rather than on the I/O
-                // thread.
-                mSyncContext.Post(this.OnUploadCompleted, et);
+                    // Posted to the captured context, so the handler runs there rather than on the I/O
+                    // thread.
+                    mSyncContext.Post(this.OnUploadCompleted, et);
+                }
             }
-
-            // Closing the response gives its connection back; two unclosed ones leave every later
-            // request to the same server waiting.
-            oResponse.Close();
+            catch (Exception ex)
+            {
+                // An error status, a failed connection or a body that is not XML is reported
+                // through OnErrorRaised, as a failed write is.
+                if (this.OnErrorRaised != null)
+                {
+                    mSyncContext.Post(this.OnErrorRaised,
+                        new CErrorRaisedEventArgs() { ex = ex });
+                }
+            }
+            finally
+            {
+                // Closing the response gives its connection back; two unclosed ones leave every
+                // later request to the same server waiting.
+                if (oResponse != null)
+                    oResponse.Close();
+            }
         }
 
         /// <summary>

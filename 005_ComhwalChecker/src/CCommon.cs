@@ -43,8 +43,8 @@ namespace ComhwalChecker
 
 			// Skips the matched segment plus the following separator so Substring yields a
 			// relative path; Path.Combine would discard the base if the remainder started with a
-			// backslash.
-			iIndex += sSubPathToSearch.Length + 1;
+			// backslash. A path that ends with the segment gives the series folder itself.
+			iIndex = Math.Min(iIndex + sSubPathToSearch.Length + 1, DataFolderFromServer.Length);
 
 			string sUserSeriesFolder = GetUserSeriesFolder(SeriesSeq);
 			string sDataFolderFrom = Path.Combine(sUserSeriesFolder, DataFolderFromServer.Substring(iIndex));
@@ -227,7 +227,7 @@ namespace ComhwalChecker
 				if(tOfVer == OfficeVersion._12_2007)
 				{
 					string sFullPath = (c == 0 ? ExcelFullPath : AccessFullPath);
-					string sCurVer = System.Diagnostics.FileVersionInfo.GetVersionInfo(sFullPath).ToString();
+					string sCurVer = System.Diagnostics.FileVersionInfo.GetVersionInfo(sFullPath).FileVersion;
 
 					// Versions are compared as numbers derived from the dotted strings rather than
 					// as text.
@@ -236,7 +236,7 @@ namespace ComhwalChecker
 					long lSp2Ver = CFindRep.GetNumberFromVersionString(sSp2Ver);
 					if(lCurVer < lSp2Ver)
 					{
-						ErrMsgIs = string.Format("{0} 2007(경로: {1})의 버전({2})이 SP2({3})보다 낮습니다.\r\n다음 사이트에서 SP2를 다운 받은 후 설치해야 합니다.\r\n\r\n{4}\r\n\r\n[예]:\\t해당 사이트로 이동합니다.\r\n[아니오]:\\t이 창을 닫습니다.",
+						ErrMsgIs = string.Format("{0} 2007(경로: {1})의 버전({2})이 SP2({3})보다 낮습니다.\r\n다음 사이트에서 SP2를 다운 받은 후 설치해야 합니다.\r\n\r\n{4}\r\n\r\n[예]:\t해당 사이트로 이동합니다.\r\n[아니오]:\t이 창을 닫습니다.",
 							c == 0 ? "엑셀" : "액세스",
 							sFullPath,
 							sCurVer,
@@ -256,7 +256,7 @@ namespace ComhwalChecker
 		/// <summary>
 		/// Checks in order that ADO objects can be created, that a disconnected recordset opens,
 		/// and that the Jet provider opens the given mdb; the first failure sets the message and
-		/// returns false. The connection and recordset are left open on success.
+		/// returns false. The recordset and connection are closed again.
 		/// </summary>
 		public static bool IsRecordsetUsable(string CacheMdbFullPath, OfficeVersion AccessVersion, out string ErrMsgIs)
 		{
@@ -305,10 +305,13 @@ namespace ComhwalChecker
 			}
 			catch(Exception)
 			{
+				rs.Close();
 				ErrMsgIs = "Access 파일을 열기 위해 다음 Connection String을 사용했으나 실패했으므로 채점이 불가능합니다.\n\n" + sConnStr + "\n\n" + sErrMsg;
 				return false;
 			}
 
+			rs.Close();
+			Conn.Close();
 			return true;
 		}
 		#endregion

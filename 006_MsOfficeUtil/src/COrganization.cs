@@ -152,6 +152,8 @@ namespace MsOfficeUtil
                 // With -80 as the starting value, the first parent on a level has a limit of -80 +
                 // 70 + 10 = 0, so it is never pushed left of 0.
                 int Left = -80;
+                // How far the subtrees of the parents before on this level have moved right.
+                int OffsetBefore = 0;
 
                 for (int j = 0, j_max = FilteredItems.Count; j < j_max; j++)
                 {
@@ -161,6 +163,9 @@ namespace MsOfficeUtil
 
                     if (Item.ChildCount > 0) // 하위 항목이 있는 경우 하위 항목의 중간에 배치
                     {
+                        // Its children were placed beside those of the parents before it, so they
+                        // move as far as those did.
+                        OffsetChildLeft(Item, OffsetBefore);
                         int ChildLeft = Item.GetChild(0).Left;
                         int ChildRight = Item.GetChild(Item.ChildCount - 1).Left + ItemWidth;
                         int ChildrenWidth = ChildRight - ChildLeft;
@@ -179,6 +184,7 @@ namespace MsOfficeUtil
                             Offset = LimitLeft - NewLeft;
                             NewLeft = LimitLeft;
                             OffsetChildLeft(Item, Offset);
+                            OffsetBefore += Offset;
                         }
                     }
                     else // 하위 항목이 없는 경우 이전 항목 우측에 배치

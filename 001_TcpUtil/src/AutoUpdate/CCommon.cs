@@ -84,13 +84,13 @@ namespace AutoUpdate
         {
             List<Process> listProc = new List<Process>();
 
-            Process[] aProcs_1 = Process.GetProcessesByName(CUpdate.AppNameNoExtension + ".exe");
+            Process[] aProcs_1 = Process.GetProcessesByName(CUpdate.AppNameNoExtension);
             if (aProcs_1 != null && aProcs_1.Length > 0)
             {
                 listProc.AddRange(aProcs_1);
             }
 
-            Process[] aProcs_2 = Process.GetProcessesByName(CUpdate.AppNameTempNoExtension + ".exe");
+            Process[] aProcs_2 = Process.GetProcessesByName(CUpdate.AppNameTempNoExtension);
             if (aProcs_2 != null && aProcs_2.Length > 0)
             {
                 listProc.AddRange(aProcs_2);

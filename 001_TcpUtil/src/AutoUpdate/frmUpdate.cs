@@ -348,10 +348,10 @@ namespace AutoUpdate
                 if (_UpdateConfig.UpdateMethod == AutoUpdateMethod.Http)
                 {
                     var WebUtil = new CNet();
+                    string FullUrlToDownload = "";
                     try
                     {
                         WebUtil.DownloadProgress += new EventHandler<CDownloadProgressChangedEventArgs>(Update_DownloadProgress);
-                        string FullUrlToDownload = "";
                         // ↓소스는 웹의 경로가 /를 포함했을 때 처리방식이 다릅니다.
                         if (e.UpdateInfo.UpdateFolder.StartsWith("/"))
                         {
@@ -374,8 +374,8 @@ namespace AutoUpdate
                         {
                             try
                             {
-                                string UrlToDownload = CPath.CombineUrl(e.UpdateInfo.UpdateUrl, e.UpdateInfo.UpdateFolder, e.UpdateInfo.FileName);
-                                WebUtil.DownloadFile(UrlToDownload, CPath.GetNumberedFullPath(e.UpdateInfo.FullPathToUpdate), true);
+                                WebUtil.DownloadFile(FullUrlToDownload, CPath.GetNumberedFullPath(e.UpdateInfo.FullPathToUpdate), true);
+                                e.Exception = null;
                             }
                             catch (Exception)
                             {

@@ -750,7 +750,12 @@ namespace AutoUpdateUtil
 
 				for (int i = 0, Total = ElemRoot.ChildNodes.Count; i < Total; i++)
 				{
-					XmlElement ElemChild = (XmlElement)ElemRoot.ChildNodes[i];
+					// 주석처럼 요소가 아닌 노드는 건너뛴다.
+					XmlElement ElemChild = ElemRoot.ChildNodes[i] as XmlElement;
+					if (ElemChild == null)
+					{
+						continue;
+					}
 
 					foreach (XmlElement ElemLast in GetElemList(Folder, ElemChild))
 					{
@@ -790,7 +795,7 @@ namespace AutoUpdateUtil
 			string[] aDisallowedFile = null;
 			if (!string.IsNullOrEmpty(sDisallowedFileList))
 			{
-				aDisallowedFile = sDisallowedFileList.Split(new char[] { ';' });
+				aDisallowedFile = sDisallowedFileList.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 			}
 
 			switch (Type.ToLower())

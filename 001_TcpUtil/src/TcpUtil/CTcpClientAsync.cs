@@ -88,8 +88,9 @@ namespace TcpUtil
 
         public CTcpClientAsync(string ServerHost, int Port, int SecondsForConnectionTimeout)
         {
-            // Each instance takes the next value of the shared counter, starting at 1.
-            _Seq = _SeqStatic = _SeqStatic + 1;
+            // Each instance takes the next value of the shared counter, starting at 1, also when
+            // two threads construct at once.
+            _Seq = System.Threading.Interlocked.Increment(ref _SeqStatic);
 
             _ServerHost = ServerHost;
             _Port = Port;
@@ -103,6 +104,8 @@ namespace TcpUtil
             _Connection.IsConnecting = true;
             _Connection.IsConnected = false;
 
+            // A socket of an earlier attempt, still connecting or connected, is closed first.
+            Close();
             _EndPoint = new DnsEndPoint(_ServerHost, _Port);
             // Uses an IPv4 socket, so the host must resolve to an IPv4 address.
             _Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -131,6 +134,7 @@ namespace TcpUtil
                 // On failure OnConnect is not raised and any stored message stays unsent.
                 _Connection.IsConnecting = false;
                 _Connection.IsConnected = false;
+                ((Socket)result.AsyncState).Close();
 
                 CTcpCommon.Log.WriteLog(LogTypes.TcpError, ex);
                 return;
@@ -163,7 +167,9 @@ namespace TcpUtil
             receiveArg.Completed -= sckClient_OnReceive;
             receiveArg.Completed += sckClient_OnReceive;
 
-            _Socket.ReceiveAsync(receiveArg);
+            // false means the read completed at once and Completed is not raised for it.
+            if (!_Socket.ReceiveAsync(receiveArg))
+                System.Threading.ThreadPool.QueueUserWorkItem(State => sckClient_OnReceive(_Socket, receiveArg));
             _LastTimeTransfered = DateTime.Now;
 
             // The stored message is sent with no send or response callback, after the first
@@ -177,6 +183,7 @@ namespace TcpUtil
 
 
         byte[] _aBytReceived = new Byte[0];
+        readonly object _ReceiveLock = new object();
 
         void sckClient_OnReceive(object sender, SocketAsyncEventArgs e)
         {
@@ -188,21 +195,26 @@ namespace TcpUtil
                 return;
             }
 
-            // With no error, zero bytes means the peer closed its side; no new receive is posted,
-            // so receiving stops.
+            // With no error, zero bytes means the peer closed its side; the socket is closed, so
+            // the next SendMessage reconnects.
             if (e.BytesTransferred == 0)
+            {
+                Close();
                 return;
+            }
             string RemoteAddress, LocalAddress;
             string RemoteLocalAddress = CTcpCommon.GetRemoteLocalAddress(_Socket, out RemoteAddress, out LocalAddress);
 
             // 우선 바이트배열로 받는다.
             string strReceived = "";
-            lock (_aBytReceived)
+            lock (_ReceiveLock)
             {
                 // Only the filled part of e.Buffer is copied out, before ReceiveAsync(e) below
-                // reuses that buffer for the next read.
+                // reuses that buffer for the next read. A read that completes at once is handled on
+                // another thread, which waits for this lock.
                 _aBytReceived = CFile.Combine(_aBytReceived, e.Buffer.Take(e.BytesTransferred).ToArray());
-                _Socket.ReceiveAsync(e);
+                if (!_Socket.ReceiveAsync(e))
+                    System.Threading.ThreadPool.QueueUserWorkItem(State => sckClient_OnReceive(sender, e));
                 _LastTimeTransfered = DateTime.Now;
 
                 // Bytes keep building up across reads until CTcpCommon.IsEndOfMessage accepts the
@@ -214,7 +226,7 @@ namespace TcpUtil
                 // 바이트배열을 문자열 XML 로 변환한다.
                 strReceived = Encoding.UTF8.GetString(_aBytReceived, 0, _aBytReceived.Length - 1);
                 _aBytReceived = new byte[0];
-            }// lock (_aBytReceived)
+            }// lock (_ReceiveLock)
 
 
             // 나누어서 역직렬화.
@@ -337,6 +349,7 @@ namespace TcpUtil
                         // Stopping first makes the timer fire once; it raises Elapsed on a
                         // thread-pool thread.
                         timerSender.Stop();
+                        timerSender.Dispose();
                         Int32 Seq = TcpXml.Seq;
                         COnResponse myOnResponse_ = null;
                         // If the reply already arrived and removed the entry, the timeout does
@@ -357,7 +370,9 @@ namespace TcpUtil
                 }
             }
 
-            _Socket.SendAsync(sendArgs);
+            // false means the send completed at once and Completed is not raised for it.
+            if (!_Socket.SendAsync(sendArgs) && OnSend != null)
+                OnSend(_Socket, sendArgs);
             _LastTimeTransfered = DateTime.Now;
         }
         #endregion SendMessage
@@ -433,6 +448,7 @@ namespace TcpUtil
             Socket Sck = System.Threading.Interlocked.Exchange(ref _Socket, null);
             if (Sck == null)
                 return;
+            _Connection.IsConnected = false;
 
             // Socket.Shutdown throws on a socket that is not connected.
             if (Sck.Connected)

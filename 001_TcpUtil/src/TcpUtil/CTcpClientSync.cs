@@ -218,14 +218,13 @@ namespace TcpUtil
         }
 
         /// <summary>
-        /// Index is not used; every client's stream is written to the same FullPath, one after
-        /// another.
+        /// Writes the stream of the client at Index to FullPath.
         /// </summary>
         public void WriteFileFromStream(int Index, string FullPath, long FileSize)
         {
             CFile fl = new CFile();
             fl.DownloadProgress += DownloadProgress;
-            _aTcpClient.ForEach(tclient => fl.WriteFileFromStream(tclient.GetStream(), FullPath, FileSize));
+            fl.WriteFileFromStream(_aTcpClient[Index].GetStream(), FullPath, FileSize);
         }
 
         public bool GetAvailable()

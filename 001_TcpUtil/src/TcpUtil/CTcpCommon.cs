@@ -222,6 +222,8 @@ namespace TcpUtil
                 return default(KeyValuePair<CTcpXml, string>);
 
             CTcpXml tcpXml = CTcpXml.XmlToClass(strXml);
+            if (tcpXml == null)
+                return default(KeyValuePair<CTcpXml, string>);
 
             if (CTcpCommon.IsTrace)
             {

@@ -91,8 +91,7 @@ namespace TcpUtil
 
         private int GetSeqIncremented()
         {
-            Interlocked.Increment(ref _SeqStatic);
-            return _SeqStatic;
+            return Interlocked.Increment(ref _SeqStatic);
         }
         #region Xml to TcpXml
         public static CTcpXml XmlToClass(byte[] b)
@@ -145,6 +144,10 @@ namespace TcpUtil
             }
 
             var eType = GetEnumValue(InfoFromXml["Type"]);
+            if (eType == null) // 하위 버전이면 메시지를 처리할 수 없다.
+            {
+                return null;
+            }
 
             int SiteSeq = Convert.ToInt32(InfoFromXml["SiteSeq"]);
             int GroupSeq = Convert.ToInt32(InfoFromXml["GroupSeq"]);
@@ -312,7 +315,6 @@ namespace TcpUtil
                     }
 
                     Type Result = null;
-                    Exception ex16Dec12 = null;
                     foreach (var fCur in aFileToFindAssembly)
                     {
                         try
@@ -328,13 +330,13 @@ namespace TcpUtil
                             _dicFullNameAndType.Add(FullName, Result);
                             return Result;
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                            ex16Dec12 = ex;
                         }
                     }
 
-                    throw new Exception(ex16Dec12.Message, ex16Dec12);
+                    // 이 버전에 없는 타입이면 null: 처리할 수 없는 메시지이다.
+                    return null;
                 }
             }
 
