@@ -165,6 +165,29 @@ namespace Tests
         }
 
         [Fact]
+        public void CTcpClientAsync_raises_OnReceive_for_each_of_two_messages_that_arrive_together()
+        {
+            string Both = new CTcpXml(MessageType.RequestTest) { Value = "1" }.ClassToXmlString(true) + new CTcpXml(MessageType.RequestTest) { Value = "2" }.ClassToXmlString(true);
+            var Values = new List<string>();
+            var Received = new TaskCompletionSource<bool>();
+            using (CTcpClientAsync Client = new CTcpClientAsync("127.0.0.1", ServeOnce(CFile.GetByteFromString(Both)), 10))
+            {
+                Client.OnReceive += (sender, e) =>
+                {
+                    lock (Values)
+                    {
+                        Values.Add(e.TcpXml.Value);
+                        if (Values.Count == 2)
+                            Received.TrySetResult(true);
+                    }
+                };
+                Client.Connect();
+                Wait(Received);
+            }
+            Assert.Equal(new[] { "1", "2" }, Values);
+        }
+
+        [Fact]
         public void CTcpClientAsync_raises_TimeoutRaised_for_an_unanswered_message_and_SendPing_sends_one_byte()
         {
             int Port;

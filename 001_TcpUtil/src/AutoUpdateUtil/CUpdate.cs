@@ -591,7 +591,7 @@ namespace AutoUpdateUtil
 						CFile.WaitForFileCreation(vUItemCur.FullPathToUpdate);
 
 						FullPathToRunIs = vUItemCur.FullPathToUpdate;
-						ArgumentIs = "/UpdateUrl " + vUItemCur.UpdateUrl + " /MainProgramFullPath " + MainProgramFullPath + " /MainProgramArguments " + MainProgramArguments;
+						ArgumentIs = "/UpdateUrl \"" + vUItemCur.UpdateUrl + "\" /MainProgramFullPath \"" + MainProgramFullPath + "\" /MainProgramArguments \"" + MainProgramArguments + "\"";
 						break;
 					}
 				}

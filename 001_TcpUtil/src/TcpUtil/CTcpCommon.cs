@@ -257,6 +257,8 @@ namespace TcpUtil
 
             for (int i = 0; i < arrReceived.Length; i++)
             {
+                // 함께 받은 앞 메시지의 끝 표시를 떼어낸다.
+                arrReceived[i] = arrReceived[i].TrimStart((char)CTcpCommon.Const.EndOfMessage);
                 if (arrReceived[i].Length <= 2)
                 {
                     arrReceived[i] = ""; continue;
