@@ -33,6 +33,16 @@ namespace Tests
         /// <summary>
         /// Chooses the second edition in the dialog's list, which has the focus.
         /// </summary>
+        /// <summary>
+        /// Cancels the dialog with Escape pressed through X: sent to the window instead, Escape makes the next
+        /// dialog close as it takes the focus while another Mono program (the tests' own) is open.
+        /// </summary>
+        public static void Cancel(string Window)
+        {
+            ProgramRunner.Focus(Window);
+            ProgramRunner.Press("Escape");
+        }
+
         public static void ChooseEdition(string Window)
         {
             ProgramRunner.Focus(Window);
@@ -53,7 +63,11 @@ namespace Tests
             return Array.FindIndex(Pages, Page => Question.StartsWith(Page + " ")) + 1;
         }
 
-        public static void Answer(string Window)
+        /// <summary>
+        /// Answers the book check; false when the dialog refused the right answer, as a program started without X's
+        /// input method does (ProgramRunner.StartWithInputMethod): the message and the dialog are then closed.
+        /// </summary>
+        public static bool Answer(string Window)
         {
             ChooseEdition(Window);
             ProgramRunner.Press("Tab");
@@ -61,6 +75,16 @@ namespace Tests
             ProgramRunner.Press("Tab");
             ProgramRunner.PressComposed(GetWordNumber());
             ProgramRunner.Press("Return");
+            string Refused = ProgramRunner.WaitForWindow("알림", 3);
+            if (Refused == "")
+                return true;
+            ProgramRunner.Key(Refused, "Return");
+            while (ProgramRunner.WaitForWindow("알림", 0) != "")
+                Thread.Sleep(100);
+            Cancel(Window);
+            while (ProgramRunner.WaitForWindow("독자 인증", 0) != "")
+                Thread.Sleep(100);
+            return false;
         }
     }
 }

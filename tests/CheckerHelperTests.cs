@@ -11,7 +11,7 @@ namespace Tests
         static Process StartCheckByBook()
         {
             ProgramRunner.SetComposedWords(BookReader.Words);
-            return ProgramRunner.Start(Path.Combine(ProgramRunner.BinFolder, "CheckerHelper.exe"), "/Name ShowCheckByBook");
+            return ProgramRunner.StartWithInputMethod(Path.Combine(ProgramRunner.BinFolder, "CheckerHelper.exe"), "/Name ShowCheckByBook", "독자 인증");
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Tests
             {
                 try
                 {
-                    ProgramRunner.Key(BookReader.WaitForDialog(), "Escape");
+                    BookReader.Cancel(BookReader.WaitForDialog());
                     Assert.True(Proc.WaitForExit(30000));
                     Assert.Equal(0, Proc.ExitCode);
                 }

@@ -16,17 +16,24 @@ namespace Tests
     public class MiraRaTests
     {
         /// <summary>
-        /// Runs GetIsValidBook; when Answer is given, it answers the book check that the call shows.
+        /// Runs GetIsValidBook; when Answer is given, it answers the book check that the call shows. CComhwalWp starts
+        /// CheckerHelper itself, so a start without X's input method shows only as a refused answer (Answer gives
+        /// false): the call is made again.
         /// </summary>
-        static bool GetIsValidBook(DateTime CurrentDateTime, Action<string> Answer, out string ErrMsg)
+        static bool GetIsValidBook(DateTime CurrentDateTime, Func<string, bool> Answer, out string ErrMsg)
         {
-            string Msg = null;
-            Task<bool> Call = Task.Run(() => CComhwalWp.GetIsValidBook(CurrentDateTime, out Msg));
-            if (Answer != null)
-                Answer(BookReader.WaitForDialog());
-            Assert.True(Call.Wait(60000), "GetIsValidBook did not return.");
-            ErrMsg = Msg;
-            return Call.Result;
+            for (int Try = 1; ; Try++)
+            {
+                string Msg = null;
+                Task<bool> Call = Task.Run(() => CComhwalWp.GetIsValidBook(CurrentDateTime, out Msg));
+                bool Answered = Answer == null || Answer(BookReader.WaitForDialog());
+                Assert.True(Call.Wait(60000), "GetIsValidBook did not return.");
+                if (Answered || Try == 3)
+                {
+                    ErrMsg = Msg;
+                    return Call.Result;
+                }
+            }
         }
 
         [Fact]
@@ -46,7 +53,7 @@ namespace Tests
 
             Assert.True(GetIsValidBook(Now.AddDays(29), null, out ErrMsg));
 
-            Assert.False(GetIsValidBook(Now.AddDays(30), Window => ProgramRunner.Key(Window, "Escape"), out ErrMsg));
+            Assert.False(GetIsValidBook(Now.AddDays(30), Window => { BookReader.Cancel(Window); return true; }, out ErrMsg));
             Assert.Equal("인증에 실패했습니다.", ErrMsg);
             Assert.Equal(Now.ToString(), CRegistry.GetSetting(Section, Key, ""));
         }

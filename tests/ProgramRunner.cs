@@ -46,6 +46,29 @@ namespace Tests
             return Process.Start(psi);
         }
 
+        /// <summary>
+        /// Starts a program that takes Hangul through X's input method and gives it once its window Caption shows.
+        /// Mono reads the pointer that XSetLocaleModifiers returns by its lowest byte, so about one start in sixteen
+        /// takes it for a failure, says so and opens no input method: such a start is made again.
+        /// </summary>
+        public static Process StartWithInputMethod(string ExePath, string Arguments, string Caption)
+        {
+            while (true)
+            {
+                Process Proc = new Process() { StartInfo = new ProcessStartInfo(ExePath, Arguments) { UseShellExecute = false, RedirectStandardError = true } };
+                bool NoInputMethod = false;
+                Proc.ErrorDataReceived += (sender, e) => NoInputMethod |= e.Data == "Could not set X locale modifiers";
+                Proc.Start();
+                Proc.BeginErrorReadLine();
+                WaitForWindow(Caption);
+                if (!NoInputMethod)
+                    return Proc;
+                Proc.Kill();
+                Proc.WaitForExit();
+                Proc.Dispose();
+            }
+        }
+
         public static int Run(string ExePath, string Arguments, int Seconds = 60)
         {
             using (Process Proc = Start(ExePath, Arguments))
