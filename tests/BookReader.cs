@@ -31,9 +31,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// Chooses the second edition in the dialog's list, which has the focus.
-        /// </summary>
-        /// <summary>
         /// Cancels the dialog with Escape pressed through X: sent to the window instead, Escape makes the next
         /// dialog close as it takes the focus while another Mono program (the tests' own) is open.
         /// </summary>
@@ -43,6 +40,9 @@ namespace Tests
             ProgramRunner.Press("Escape");
         }
 
+        /// <summary>
+        /// Chooses the second edition in the dialog's list, which has the focus.
+        /// </summary>
         public static void ChooseEdition(string Window)
         {
             ProgramRunner.Focus(Window);

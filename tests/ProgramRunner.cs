@@ -55,7 +55,7 @@ namespace Tests
         {
             while (true)
             {
-                Process Proc = new Process() { StartInfo = new ProcessStartInfo(ExePath, Arguments) { UseShellExecute = false, RedirectStandardError = true } };
+                Process Proc = new Process() { StartInfo = new ProcessStartInfo(ExePath, Arguments) { UseShellExecute = false, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(ExePath) } };
                 bool NoInputMethod = false;
                 Proc.ErrorDataReceived += (sender, e) => NoInputMethod |= e.Data == "Could not set X locale modifiers";
                 Proc.Start();
