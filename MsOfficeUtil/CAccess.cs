@@ -18,8 +18,7 @@ namespace MsOfficeUtil
       {
         // Only the major part of the version string is used, so a major of 9 maps to the enum
         // member whose value is 9.
-        int ValueFromEnum = CFindRep.GetVersionFromVersionInfo(App.Version).Major;
-        return CEnum.GetValueByInt32<OfficeVersion>(ValueFromEnum);
+        return CEnum.GetValueByInt32<OfficeVersion>(CFindRep.GetVersionFromVersionInfo(App.Version).Major);
       }
       catch (Exception)
       {

@@ -22,8 +22,7 @@ namespace MsOfficeUtil
       // A missing file fails fast here, before any Word instance is started.
       if (!File.Exists(FullPath))
       {
-        string Msg = string.Format("'{0}' 경로에 파일이 존재하지 않습니다.", FullPath);
-        throw new Exception(Msg);
+        throw new Exception(string.Format("'{0}' 경로에 파일이 존재하지 않습니다.", FullPath));
       }
 
       try
@@ -42,8 +41,7 @@ namespace MsOfficeUtil
         + "\r\n보안 탭 - 3개 권한에 모두 Network Service 추가"
         + "\r\nID 탭 - 대화형 사용자";
 
-        string NewMsg = string.Format("Application 개체를 생성 중 다음 에러가 발생했습니다.\r\n\r\n{0}\r\n\r\n{1}", ex.Message, Text);
-        throw new Exception(NewMsg);
+        throw new Exception(string.Format("Application 개체를 생성 중 다음 에러가 발생했습니다.\r\n\r\n{0}\r\n\r\n{1}", ex.Message, Text));
       }
 
       try
