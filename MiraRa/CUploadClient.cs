@@ -135,16 +135,12 @@ namespace MiraRa
             Object KeyFrom,
             Object KeyTo)
         {
-            Object Tag = null;
-
-            CopyUploaded(UploadTypeFrom, UploadTypeTo, KeyFrom, KeyTo, Tag);
+            CopyUploaded(UploadTypeFrom, UploadTypeTo, KeyFrom, KeyTo, null);
         }
 
         public void CopyUploaded(PrisaRio.UploadTypes UploadType, Object KeyFrom, Object KeyTo)
         {
-            Object Tag = null;
-
-            CopyUploaded(UploadType, UploadType, KeyFrom, KeyTo, Tag);
+            CopyUploaded(UploadType, UploadType, KeyFrom, KeyTo, null);
         }
 
         /// <summary>

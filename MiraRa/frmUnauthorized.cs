@@ -20,9 +20,7 @@ namespace MiraRa
             // The opened address always carries AppType=ComhwalWp.
             oQs["AppType"] = PrisaRio.ClientAppType.ComhwalWp.ToString();
 
-            string sOpenUrl = oQs.PathAndQuery;
-
-            System.Diagnostics.Process.Start(sOpenUrl);
+            System.Diagnostics.Process.Start(oQs.PathAndQuery);
         }
 
         private void btnOk_Click(object sender, EventArgs e)
