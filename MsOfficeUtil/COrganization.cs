@@ -130,14 +130,14 @@ namespace MsOfficeUtil
             Microsoft.Office.Interop.Excel.Shape shpParent, Microsoft.Office.Interop.Excel.Shape shpChild)
         {
             // The zero size and position are replaced once both ends are attached.
-            Microsoft.Office.Interop.Excel.Shape shp2B = sht.Shapes.AddConnector(
+            Microsoft.Office.Interop.Excel.Shape shpConnector = sht.Shapes.AddConnector(
                     MsoConnectorType.msoConnectorElbow, 0, 0, 0, 0);
 
-            shp2B.Line.Weight = 2;
+            shpConnector.Line.Weight = 2;
             // Connection sites 3 on the parent and 1 on the child are indexes into the site list
             // of the flowchart shape.
-            shp2B.ConnectorFormat.BeginConnect(shpParent, 3);
-            shp2B.ConnectorFormat.EndConnect(shpChild, 1);
+            shpConnector.ConnectorFormat.BeginConnect(shpParent, 3);
+            shpConnector.ConnectorFormat.EndConnect(shpChild, 1);
         }
 
         private void SetLeftTop()

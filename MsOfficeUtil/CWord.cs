@@ -35,19 +35,19 @@ namespace MsOfficeUtil
       catch (Exception ex)
       {
         // The DCOM setup hint is appended to every creation failure, even outside a web server.
-        string Text = "\r\n웹서버에서 실행하는 것이면 다음 작업을 실행하세요."
+        string DcomSetupHint = "\r\n웹서버에서 실행하는 것이면 다음 작업을 실행하세요."
         + "\r\n\r\ndcomcnfg /32"
         + "\r\n콘솔 루트 - 구성 요소 서비스 - 컴퓨터 - 내 컴퓨터 - DCOM 구성 - Microsoft Excel Application - 속성"
         + "\r\n보안 탭 - 3개 권한에 모두 Network Service 추가"
         + "\r\nID 탭 - 대화형 사용자";
 
-        throw new Exception(string.Format("Application 개체를 생성 중 다음 에러가 발생했습니다.\r\n\r\n{0}\r\n\r\n{1}", ex.Message, Text));
+        throw new Exception(string.Format("Application 개체를 생성 중 다음 에러가 발생했습니다.\r\n\r\n{0}\r\n\r\n{1}", ex.Message, DcomSetupHint));
       }
 
       try
       {
         object filename = FullPath;
-        object confirlConversions = false;
+        object confirmConversions = false;
         // Read-only open; edits to the document cannot be saved back over the same file.
         object readOnly = true;
         object addToRecentFiles = Type.Missing;
@@ -67,7 +67,7 @@ namespace MsOfficeUtil
         object noEncodingDialog = Missing.Value;
 
         DocIs = AppWordIs.Documents.Open(ref filename,
-          ref confirlConversions, ref readOnly, ref addToRecentFiles,
+          ref confirmConversions, ref readOnly, ref addToRecentFiles,
           ref passwordDocument, ref passwordTemplate, ref revert,
           ref writePasswordDocument, ref writePasswordTemplate, ref format,
           ref encoding, ref visible, ref openConflictDocument, ref openAndRepair,
