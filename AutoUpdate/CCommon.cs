@@ -133,21 +133,21 @@ namespace AutoUpdate
             pConfig.HideDownloadFileName = XmlConfig.GetSetting("HideDownloadFileName", "0") == "1";
             
             pConfig.PortMessageSyncToConnect = Convert.ToInt32(
-                XmlConfig.GetSetting("PortMessageSyncToConnect", (object)Const.DefaultPortMessageSyncToConnect));
+                XmlConfig.GetSetting("PortMessageSyncToConnect", Const.DefaultPortMessageSyncToConnect));
 
             pConfig.FolderForUpdate = XmlConfig.GetSetting("FolderForUpdate", "");
 
             pConfig.ConnectionTryCount = Convert.ToInt32(
-                XmlConfig.GetSetting("ConnectionTryCount", (object)Const.ConnectionTryCount));
+                XmlConfig.GetSetting("ConnectionTryCount", Const.ConnectionTryCount));
             
             pConfig.FileReceiveTryCount = Convert.ToInt32(
-                XmlConfig.GetSetting("FileReceiveTryCount", (object)Const.FileReceiveTryCount));
+                XmlConfig.GetSetting("FileReceiveTryCount", Const.FileReceiveTryCount));
 
             pConfig.TocReceiveTryCount = Convert.ToInt32(
-                XmlConfig.GetSetting("TocReceiveTryCount", (object)Const.TocReceiveTryCount));
+                XmlConfig.GetSetting("TocReceiveTryCount", Const.TocReceiveTryCount));
             
             pConfig.SecondsReceiveTimeout = Convert.ToInt32(
-                XmlConfig.GetSetting("SecondsReceiveTimeout", (object)Const.SecondsReceiveTimeout));
+                XmlConfig.GetSetting("SecondsReceiveTimeout", Const.SecondsReceiveTimeout));
 
             return pConfig;
         }
@@ -202,14 +202,14 @@ namespace AutoUpdate
                 nv["IgnoreXml"]
                 ) == "1";            
 
-            pConfig.PortMessageSyncToConnect = CFindRep.IfNotNumberThen((object)nv["PortMessageSyncToConnect"], Const.DefaultPortMessageSyncToConnect);
+            pConfig.PortMessageSyncToConnect = CFindRep.IfNotNumberThen(nv["PortMessageSyncToConnect"], Const.DefaultPortMessageSyncToConnect);
 
             pConfig.FolderForUpdate = nv["FolderForUpdate"];
 
-            pConfig.ConnectionTryCount = CFindRep.IfNotNumberThen((object)nv["ConnectionTryCount"], Const.ConnectionTryCount);
-            pConfig.FileReceiveTryCount = CFindRep.IfNotNumberThen((object)nv["FileReceiveTryCount"], Const.FileReceiveTryCount);
-            pConfig.TocReceiveTryCount = CFindRep.IfNotNumberThen((object)nv["TocReceiveTryCount"], Const.TocReceiveTryCount);
-            pConfig.SecondsReceiveTimeout = CFindRep.IfNotNumberThen((object)nv["SecondsReceiveTimeout"], Const.SecondsReceiveTimeout);
+            pConfig.ConnectionTryCount = CFindRep.IfNotNumberThen(nv["ConnectionTryCount"], Const.ConnectionTryCount);
+            pConfig.FileReceiveTryCount = CFindRep.IfNotNumberThen(nv["FileReceiveTryCount"], Const.FileReceiveTryCount);
+            pConfig.TocReceiveTryCount = CFindRep.IfNotNumberThen(nv["TocReceiveTryCount"], Const.TocReceiveTryCount);
+            pConfig.SecondsReceiveTimeout = CFindRep.IfNotNumberThen(nv["SecondsReceiveTimeout"], Const.SecondsReceiveTimeout);
 
 
             return pConfig;
