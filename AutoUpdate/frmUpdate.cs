@@ -211,11 +211,11 @@ namespace AutoUpdate
                         {
                             throw new Exception("인터넷이 연결되지 않았습니다.");
                         }
-                        string FullPathToRun;
-                        TocText = AutoUpdateUtil.CUpdate.GetTocFromUrl(_UpdateConfig.aUpdateUrl, "UpdateXml.aspx", out FolderForUpdate, out FullPathToRun);
+                        string ErrMsg;
+                        TocText = AutoUpdateUtil.CUpdate.GetTocFromUrl(_UpdateConfig.aUpdateUrl, CUpdate.Const.AspxNameForUpdate, out FolderForUpdate, out ErrMsg);
                         if (string.IsNullOrEmpty(TocText))
                         {
-                            throw new Exception(FullPathToRun);
+                            throw new Exception(ErrMsg);
                         }
                     }
                     catch (Exception ex)
@@ -261,18 +261,18 @@ namespace AutoUpdate
                     {
                         // 압축이 된 파일에서 TOC를 읽어 들인다.
                         string UpdateZipPath = FolderForUpdate;
-                        string UpdateZipFullPath = Path.Combine(UpdateZipPath, "Update.zip");
+                        string UpdateZipFullPath = Path.Combine(UpdateZipPath, CUpdate.Const.ZipNameForUpdate);
                         if (!File.Exists(UpdateZipFullPath))
                         {
                             throw new Exception(string.Format("UpdateZipFullPath:{0}이 존재하지 않습니다.", UpdateZipFullPath));
                         }
                         CSharpZipHelper ZipHelper = new CSharpZipHelper();
                         ZipHelper.ExtractZip(UpdateZipFullPath, UpdateZipPath);
-                        string FullPathIfFailed;
-                        TocText = AutoUpdateUtil.CUpdate.GetToc(Path.Combine(UpdateZipPath, "TOC.xml"), out FullPathIfFailed);
+                        string ErrMsg;
+                        TocText = AutoUpdateUtil.CUpdate.GetToc(Path.Combine(UpdateZipPath, "TOC.xml"), out ErrMsg);
                         if (string.IsNullOrEmpty(TocText))
                         {
-                            throw new Exception(FullPathIfFailed);
+                            throw new Exception(ErrMsg);
                         }
                     }
                     catch (Exception ex)
