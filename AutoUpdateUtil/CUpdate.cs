@@ -221,7 +221,7 @@ namespace AutoUpdateUtil
 
 				// for file only
 				// start
-				string sVersion_SrcSrc = "";
+				string sVersion_Src = "";
 				string sYYYYMMDDHHNNSS_Src = "";
 				bool IsZip = false;
 				bool AskBeforeDownload = false;
@@ -271,10 +271,10 @@ namespace AutoUpdateUtil
 						switch (sOverwriteBy)
 						{
 							case "version":
-								sVersion_SrcSrc = ElemChild.GetAttribute("version");
+								sVersion_Src = ElemChild.GetAttribute("version");
 								IsUpdateRequired = CUpdate.GetIsUpdateRequired(
 									sOverwriteBy,
-									sVersion_SrcSrc,
+									sVersion_Src,
 									sYYYYMMDDHHNNSS_Src,
 									iFileSizeSrc,
 									FullPathToUpdate,
@@ -285,7 +285,7 @@ namespace AutoUpdateUtil
 								sYYYYMMDDHHNNSS_Src = ElemChild.GetAttribute("yyyymmddhhnnss");
 								IsUpdateRequired = CUpdate.GetIsUpdateRequired(
 									sOverwriteBy,
-									sVersion_SrcSrc,
+									sVersion_Src,
 									sYYYYMMDDHHNNSS_Src,
 									iFileSizeSrc,
 									FullPathToUpdate,
@@ -874,14 +874,14 @@ namespace AutoUpdateUtil
 							}
 
 							XmlElement ElemChildClone = (XmlElement)ElemChild.CloneNode(true);
-							string FolderX = Path.GetDirectoryName(MyFullPath.Substring(sTopFolderToMake.Length)).TrimStart(new char[] { '\\' });
+							string SubFolder = Path.GetDirectoryName(MyFullPath.Substring(sTopFolderToMake.Length)).TrimStart(new char[] { '\\' });
 
 							ElemChildClone = SetOverwriteBy(fiFolder, ElemChildClone, IsOverwriteByDate);
-							ElemChildClone.SetAttribute("folder", CPath.CombineUrl(new string[] { ElemChildClone.GetAttribute("folder"), FolderX.Replace('\\', '/') }));
+							ElemChildClone.SetAttribute("folder", CPath.CombineUrl(new string[] { ElemChildClone.GetAttribute("folder"), SubFolder.Replace('\\', '/') }));
 							ElemChildClone.SetAttribute("filename", fiFolder.Name);
 							ElemChildClone.SetAttribute("size", fiFolder.Length.ToString());
 							ElemChildClone.SetAttribute("filesize", fiFolder.Length.ToString());
-							ElemChildClone.SetAttribute("path", CPath.Combine(ElemChildClone.GetAttribute("path"), FolderX, '\\'));
+							ElemChildClone.SetAttribute("path", CPath.Combine(ElemChildClone.GetAttribute("path"), SubFolder, '\\'));
 							yield return ElemChildClone;
 						}
 					}
@@ -914,8 +914,8 @@ namespace AutoUpdateUtil
 
 			for (int i = 0, Total = aDisallowedFile.Length; i < Total; i++)
 			{
-				string FileName2 = Path.GetFileNameWithoutExtension(FullPath);
-				int iFound = FileName2.IndexOf(aDisallowedFile[i], 0, StringComparison.CurrentCultureIgnoreCase);
+				string FileNameNoExtension = Path.GetFileNameWithoutExtension(FullPath);
+				int iFound = FileNameNoExtension.IndexOf(aDisallowedFile[i], 0, StringComparison.CurrentCultureIgnoreCase);
 
 				if (iFound != -1)
 				{
@@ -989,17 +989,17 @@ namespace AutoUpdateUtil
 				}
 				else
 				{
-					long dtVersion = 0;
+					long lnVersion = 0;
 					foreach (FileInfo fiFolder in fia)
 					{
-						long dtVersion2 = CFindRep.GetNumberFromVersionInfo(System.Diagnostics.FileVersionInfo.GetVersionInfo(fiFolder.FullName).ProductVersion);
-						if (dtVersion2 > dtVersion)
+						long lnVersionCur = CFindRep.GetNumberFromVersionInfo(System.Diagnostics.FileVersionInfo.GetVersionInfo(fiFolder.FullName).ProductVersion);
+						if (lnVersionCur > lnVersion)
 						{
-							dtVersion = dtVersion2;
+							lnVersion = lnVersionCur;
 						}
 					}
 
-					sOverwriteBy = dtVersion.ToString();
+					sOverwriteBy = lnVersion.ToString();
 				}
 			}
 			else
@@ -1016,8 +1016,8 @@ namespace AutoUpdateUtil
 				}
 				else
 				{
-					long dtVersion = CFindRep.GetNumberFromVersionInfo(System.Diagnostics.FileVersionInfo.GetVersionInfo(fi.FullName).ProductVersion);
-					sOverwriteBy = dtVersion.ToString();
+					long lnVersion = CFindRep.GetNumberFromVersionInfo(System.Diagnostics.FileVersionInfo.GetVersionInfo(fi.FullName).ProductVersion);
+					sOverwriteBy = lnVersion.ToString();
 				}
 			}
 
