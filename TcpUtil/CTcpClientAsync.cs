@@ -362,8 +362,7 @@ namespace TcpUtil
                             _dicSeqAndEvent.Remove(Seq);
                         }
                         // A timeout passes TimeoutRaised = true and no TcpXml.
-                        CTcpReceiveEventArgs myCTcpReceiveEventArgs = new CTcpReceiveEventArgs() { TimeoutRaised = true, RemoteAddress = _RemoteAddress, LocalAddress = _LocalAddress };
-                        myOnResponse_.OnResponse(this, myCTcpReceiveEventArgs);
+                        myOnResponse_.OnResponse(this, new CTcpReceiveEventArgs() { TimeoutRaised = true, RemoteAddress = _RemoteAddress, LocalAddress = _LocalAddress });
                     };
 
                     timer.Start();
@@ -387,19 +386,16 @@ namespace TcpUtil
         }
         public void SendMessage(CTcpXml TcpXml, EventHandler<CTcpReceiveEventArgs> OnResponse)
         {
-            Int32 ResponseTimeoutInSeconds = 0;
-            SendMessage(TcpXml, null, OnResponse, ResponseTimeoutInSeconds);
+            SendMessage(TcpXml, null, OnResponse, 0);
         }
 
         public void SendMessage(CTcpXml TcpXml, EventHandler<SocketAsyncEventArgs> OnSend)
         {
-            Int32 ResponseTimeoutInSeconds = 0;
-            SendMessage(TcpXml, OnSend, null, ResponseTimeoutInSeconds);
+            SendMessage(TcpXml, OnSend, null, 0);
         }
         public void SendMessage(CTcpXml TcpXml)
         {
-            Int32 ResponseTimeoutInSeconds = 0;
-            SendMessage(TcpXml, null, null, ResponseTimeoutInSeconds);
+            SendMessage(TcpXml, null, null, 0);
         }
 
         #endregion SendMessage Overloads

@@ -212,9 +212,7 @@ namespace TcpUtil
         public KeyValuePair<CTcpXml, string> ReceiveAsTcpXml()
         {
             // Only the first server's reply is read.
-            TcpClient tclient = _aTcpClient[0];
-            KeyValuePair<CTcpXml, string> kv = CTcpCommon.ReceiveAsTcpXml(tclient);
-            return kv;
+            return CTcpCommon.ReceiveAsTcpXml(_aTcpClient[0]);
         }
 
         /// <summary>

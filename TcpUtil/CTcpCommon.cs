@@ -31,8 +31,7 @@ namespace TcpUtil
 		{
 			_AppFolder = CAssembly.GetFolder();
 
-            string path = GetConfigFullPath();
-            _XmlConfig = new CXmlConfig(path);
+            _XmlConfig = new CXmlConfig(GetConfigFullPath());
 
         }
 
@@ -60,15 +59,13 @@ namespace TcpUtil
 
 		public static KeyValuePair<CTcpUser, int> FirstOrDefault(Dictionary<KeyValuePair<CTcpUser, int>, EventHandler<CTcpReceiveEventArgs>> dicUserAndEvent, CTcpUser Key, int MessageSeq)
 		{
-			KeyValuePair<CTcpUser, int> kv = dicUserAndEvent.Keys.FirstOrDefault
+			return dicUserAndEvent.Keys.FirstOrDefault
 			(
-				kv1 => kv1.Key.SiteSeq == Key.SiteSeq
-				&& kv1.Key.GroupSeq == Key.GroupSeq
-				&& kv1.Key.Key == Key.Key
-				&& kv1.Value == MessageSeq
+				kv => kv.Key.SiteSeq == Key.SiteSeq
+				&& kv.Key.GroupSeq == Key.GroupSeq
+				&& kv.Key.Key == Key.Key
+				&& kv.Value == MessageSeq
 			);
-
-			return kv;
 		}
 
         /// <summary>
@@ -193,11 +190,9 @@ namespace TcpUtil
                 throw new Exception(ex.Message, ex);
             }
 
-            CTcpXml tcpXmlAll1 = CTcpXml.XmlToClass(ReceivedAll);
+            CTcpXml tcpXml = CTcpXml.XmlToClass(ReceivedAll);
 
-            KeyValuePair<CTcpXml, string> kv1 = new KeyValuePair<CTcpXml, string>(tcpXmlAll1, ReceivedAll);
-
-            return kv1;
+            return new KeyValuePair<CTcpXml, string>(tcpXml, ReceivedAll);
         }
 
         public static CTcpXml ReceiveAsTcpXmlSingle(Stream Strm)
@@ -207,11 +202,7 @@ namespace TcpUtil
             if (kv.Key == null)
                 return null;
 
-            CTcpXml tcpXml = kv.Key;
-
-            string strReceived = kv.Value;
-
-            return tcpXml;
+            return kv.Key;
         }
 
         private static KeyValuePair<CTcpXml, string> GetTcpXmlSingle(Stream Strm)
@@ -246,9 +237,7 @@ namespace TcpUtil
 
             strXml = tcpXml.ClassToXmlString(false);
 
-            KeyValuePair<CTcpXml, string> kv = new KeyValuePair<CTcpXml, string>(tcpXml, strXml);
-
-            return kv;
+            return new KeyValuePair<CTcpXml, string>(tcpXml, strXml);
         }
 
         public static string[] SplitXmlAll(string ReceivedAll)
@@ -375,13 +364,11 @@ namespace TcpUtil
 
         public static CTcpXml GetResponseTest(CTcpXml TcpXml)
         {
-            CTcpXml resFile = new CTcpXml(MessageType.ResponseTest, TcpXml.SiteSeq, TcpXml.GroupSeq)
+            return new CTcpXml(MessageType.ResponseTest, TcpXml.SiteSeq, TcpXml.GroupSeq)
             {
                 OriginalSeq = TcpXml.Seq,
                 Value = TcpXml.Value
             };
-
-            return resFile;
         }
 
 		#region public static property

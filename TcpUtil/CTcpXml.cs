@@ -263,12 +263,9 @@ namespace TcpUtil
 
             for (int i = 0; i < aFileInfo.Length; i++)
             {
-                var sCur = aFileInfo[i].ToString();
-
-                ResultList[i] = sCur;
+                ResultList[i] = aFileInfo[i].ToString();
             }
-            var ResultString = string.Join('\n'.ToString(), ResultList);
-            return ResultString;
+            return string.Join('\n'.ToString(), ResultList);
         }
   
         static Enum GetEnumValue(string Value)
@@ -446,9 +443,7 @@ namespace TcpUtil
                 var sr = new StreamReader(ms, Encoding.UTF8);
 
                 var ResultString = sr.ReadToEnd();
-                string sMessTestUnicode1 = ResultString + (IsAppendEndOfMessage ? '\u0004'.ToString() : "");
-
-                return sMessTestUnicode1;
+                return ResultString + (IsAppendEndOfMessage ? '\u0004'.ToString() : "");
 
             }
             catch (Exception ex)
