@@ -434,9 +434,9 @@ namespace TcpUtil
 
             try
             {
-                using (XmlWriter xw1 = XmlWriter.Create(ms, xws))
+                using (XmlWriter xw = XmlWriter.Create(ms, xws))
                 {
-                    WriteXml(xw1);
+                    WriteXml(xw);
                 }
 
                 ms.Position = 0;
@@ -503,7 +503,7 @@ namespace TcpUtil
             else if (TypeOfPropOrField == typeof(CFileInfoForTcpXml[]))
             {
                 var aFileInfo = (CFileInfoForTcpXml[])Vnt.Value;
-                return GetFileInfoString(aFileInfo); ;
+                return GetFileInfoString(aFileInfo);
             }
             else if (TypeOfPropOrField == typeof(int))
             {
