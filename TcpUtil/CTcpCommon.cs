@@ -118,7 +118,7 @@ namespace TcpUtil
             {
                 byte bCurrent = (byte)response;
 
-                if (bCurrent == (byte)CTcpCommon.Const.EndOfMessage)
+                if (bCurrent == CTcpCommon.Const.EndOfMessage)
                 {
                     return Encoding.UTF8.GetString(lstXmlByte.ToArray(), 0, lstXmlByte.Count);
                 }
@@ -158,7 +158,7 @@ namespace TcpUtil
 
                 byte[] bXml = new byte[0];
 
-                if (chkIsRemote == true)
+                if (chkIsRemote)
                 {
                     bXml = CFile.GetByteFromStream2(networkStream);
                 }
