@@ -159,7 +159,7 @@ namespace TcpUtil
         {
             // Messages longer than 256 bytes arrive over several reads.
             SocketAsyncEventArgs receiveArg = new SocketAsyncEventArgs();
-            byte[] receiveBuffer = new Byte[256];
+            byte[] receiveBuffer = new Byte[CTcpCommon.Const.BufferLengthReceive];
 
             receiveArg.SetBuffer(receiveBuffer, 0, receiveBuffer.Length);
             receiveArg.UserToken = _Socket;
@@ -417,7 +417,7 @@ namespace TcpUtil
         public void SendPing()
         {
             // A single raw byte, not framed as XML.
-            Byte[] aBytSend = new Byte[] { 0x04 };
+            Byte[] aBytSend = new Byte[] { CTcpCommon.Const.EndOfMessage };
 
             SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
             sendArgs.SetBuffer(aBytSend, 0, aBytSend.Length);
