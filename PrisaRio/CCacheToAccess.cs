@@ -163,13 +163,11 @@ namespace PrisaRio
 
         private ADODB.Recordset ConvertToAdoRecordset(SqlParameter[] aParam)
         {
-            int num;
             ADODB.Recordset recordset = new ADODB.RecordsetClass();
-            SqlParameter[] parameterArray = aParam;
             int index = 0;
-            while (index < parameterArray.Length)
+            while (index < aParam.Length)
             {
-                SqlParameter parameter = parameterArray[index];
+                SqlParameter parameter = aParam[index];
                 string name = parameter.ParameterName;
                 if (name.StartsWith("@"))
                 {
@@ -194,66 +192,62 @@ namespace PrisaRio
             recordset.Open(Missing.Value, Missing.Value, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, -1);
             recordset.AddNew(Missing.Value, Missing.Value);
             int length = aParam.Length;
-            num = 0;
-            while (num < length)
+            int i = 0;
+            while (i < length)
             {
-                recordset.Fields[num].Value = aParam[num].Value;
-                num++;
+                recordset.Fields[i].Value = aParam[i].Value;
+                i++;
             }
             return recordset;
         }
 
         private SqlParameter[] ConvertRsToSqlParameter(ADODB.Recordset Rs)
         {
-            SqlParameter[] objArray = new SqlParameter[(Rs.Fields.Count - 1) + 1];
+            SqlParameter[] aParam = new SqlParameter[Rs.Fields.Count];
             int count = Rs.Fields.Count;
             for (int i = 0; i < count; i++)
             {
                 SqlDbType type = CAdo.ConvertAdoTypeToSqlDbType(Rs.Fields[i].Type);
-                SqlDbType type2 = type;
-                if (((type2 == SqlDbType.Char) || (type2 == SqlDbType.NChar)) || ((type2 == SqlDbType.NVarChar) || (type2 == SqlDbType.VarChar)))
+                if (((type == SqlDbType.Char) || (type == SqlDbType.NChar)) || ((type == SqlDbType.NVarChar) || (type == SqlDbType.VarChar)))
                 {
-                    objArray[i] = new SqlParameter(Rs.Fields[i].Name, type, 4000);
+                    aParam[i] = new SqlParameter(Rs.Fields[i].Name, type, 4000);
                 }
                 else
                 {
-                    objArray[i] = new SqlParameter(Rs.Fields[i].Name, type);
+                    aParam[i] = new SqlParameter(Rs.Fields[i].Name, type);
                 }
-                objArray[i].Value = Rs.Fields[i].Value;
+                aParam[i].Value = Rs.Fields[i].Value;
             }
-            return objArray;
+            return aParam;
         }
 
         private SqlParameter[] ConvertDtToSqlParameter(DataTable dt)
         {
-            SqlParameter[] objArray = new SqlParameter[(dt.Columns.Count - 1) + 1];
+            SqlParameter[] aParam = new SqlParameter[dt.Columns.Count];
             int count = dt.Columns.Count;
             for (int i = 0; i < count; i++)
             {
                 SqlDbType type = CType.ConvertDotNetTypeToSqlDbType(dt.Columns[i].DataType);
-                SqlDbType type2 = type;
-                if (((type2 == SqlDbType.Char) || (type2 == SqlDbType.NChar)) || ((type2 == SqlDbType.NVarChar) || (type2 == SqlDbType.VarChar)))
+                if (((type == SqlDbType.Char) || (type == SqlDbType.NChar)) || ((type == SqlDbType.NVarChar) || (type == SqlDbType.VarChar)))
                 {
-                    objArray[i] = new SqlParameter(dt.Columns[i].ColumnName, type, 4000);
+                    aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, type, 4000);
                 }
                 else
                 {
-                    objArray[i] = new SqlParameter(dt.Columns[i].ColumnName, type);
+                    aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, type);
                 }
-                objArray[i].Value = dt.Rows[0][i];
+                aParam[i].Value = dt.Rows[0][i];
             }
-            return objArray;
+            return aParam;
         }
 
         private DataTable ConvertToDataTable(SqlParameter[] aParam)
         {
-            int num;
             DataTable table = new DataTable();
-            SqlParameter[] parameterArray = aParam;
             int index = 0;
-            while(index < parameterArray.Length)
+            while(index < aParam.Length)
             {
-                SqlParameter parameter = parameterArray[index];
+                SqlParameter parameter = aParam[index];
                 string name = parameter.ParameterName;
                 if (name.StartsWith("@"))
                 {
@@ -265,11 +259,11 @@ namespace PrisaRio
             }
             DataRow row = table.NewRow();
             int length = aParam.Length;
-            num = 0;
-            while (num < length)
+            int i = 0;
+            while (i < length)
             {
-                row[num] = aParam[num].Value;
-                num++;
+                row[i] = aParam[i].Value;
+                i++;
             }
             table.Rows.Add(row);
             return table;
@@ -282,13 +276,13 @@ namespace PrisaRio
             ADODB.Recordset rs = this.GetRsCache(conn);
             string filter = "Key = '" + Key.Replace("'", "''") + "'";
             rs.Find(filter, 0, ADODB.SearchDirectionEnum.adSearchForward, Missing.Value);
-            byte[] buffer = CFile.GetByteFromFile(FullPathToSave);
+            byte[] contentToSave = CFile.GetByteFromFile(FullPathToSave);
             if (!rs.EOF)
             {
-                byte[] buffer2 = (byte[])rs.Fields["Content"].GetChunk(rs.Fields["Content"].ActualSize);
-                if (!buffer.SequenceEqual(buffer2))
+                byte[] contentSaved = (byte[])rs.Fields["Content"].GetChunk(rs.Fields["Content"].ActualSize);
+                if (!contentToSave.SequenceEqual(contentSaved))
                 {
-                    rs.Fields["Content"].AppendChunk(buffer);
+                    rs.Fields["Content"].AppendChunk(contentToSave);
                     rs.Update(Missing.Value, Missing.Value);
                 }
             }
@@ -296,7 +290,7 @@ namespace PrisaRio
             {
                 rs.AddNew(Missing.Value, Missing.Value);
                 rs.Fields["Key"].Value = Key;
-                rs.Fields["Content"].AppendChunk(buffer);
+                rs.Fields["Content"].AppendChunk(contentToSave);
                 rs.Update(Missing.Value, Missing.Value);
             }
             rs.Close();
@@ -307,7 +301,6 @@ namespace PrisaRio
 
         private string GetFullPathCacheContent(string Key)
         {
-            string tempFileName;
             ADODB.Connection conn = new ADODB.ConnectionClass();
             ADODB.Recordset rs = this.GetRsCache(conn);
             string filter = "Key = '" + Key.Replace("'", "''") + "'";
@@ -320,7 +313,7 @@ namespace PrisaRio
                 conn = null;
                 return "";
             }
-            tempFileName = CFile.GetTempFileName();
+            string tempFileName = CFile.GetTempFileName();
             CAdo.GetFileFromField(rs.Fields["Content"], tempFileName);
             rs.Close();
             rs = null;
@@ -331,14 +324,11 @@ namespace PrisaRio
 
         private ADODB.Recordset GetRsCache(ADODB.Connection conn)
         {
-            object source;
-            ADODB.Recordset recordset;
             this.CheckValid();
-            string str = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=Admin;Data Source=" + this.mCacheMdbFullPath + ";Mode=Share Deny None;Persist Security Info=False;";
-            conn.Open(str, "", "", 0);
-            source = "Cache";
-            recordset = new ADODB.RecordsetClass();
-            recordset.Open(source, conn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, 2);
+            string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=Admin;Data Source=" + this.mCacheMdbFullPath + ";Mode=Share Deny None;Persist Security Info=False;";
+            conn.Open(connectionString, "", "", 0);
+            ADODB.Recordset recordset = new ADODB.RecordsetClass();
+            recordset.Open("Cache", conn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockPessimistic, 2);
             return recordset;
         }
 
