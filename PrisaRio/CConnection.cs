@@ -16,15 +16,13 @@ namespace PrisaRio
 
         public static SqlConnection GetConnection(string DbName, string UserId, string Password)
         {
-            string text1 = "localhost";
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
-            builder.DataSource = text1;
+            builder.DataSource = "localhost";
             builder.InitialCatalog = DbName ?? "";
             builder.PersistSecurityInfo = true;
             builder.UserID = UserId ?? "";
             builder.Password = Password ?? "";
-            string connectionString = builder.ConnectionString;
-            SqlConnection connection = new SqlConnection(connectionString);
+            SqlConnection connection = new SqlConnection(builder.ConnectionString);
             connection.Open();
             return connection;
         }

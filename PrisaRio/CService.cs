@@ -12,7 +12,7 @@ namespace PrisaRio
             {
                 System.IO.Directory.CreateDirectory(folder);
             }
-            return string.Concat(new object[] { folder, @"\", DateTime.Now.ToString("yyyyMMdd"), LogType, ServiceType, ".log" });
+            return folder + @"\" + DateTime.Now.ToString("yyyyMMdd") + LogType + ServiceType + ".log";
         }
 
         public static void WriteLog(ServiceTypes ServiceType, ServiceLogTypes LogType, string Log)
@@ -24,13 +24,13 @@ namespace PrisaRio
 
         public struct Const
         {
-            public const int IntervalForCacheToAccess = 0xea60;
-            public const int IntervalForSms = 0x3e8;
-            public const int IntervalForSmsReceive = 0x3e8;
-            public const int IntervalForReservedProcedure = 0xea60;
-            public const int IntervalForEmail = 0x1388;
+            public const int IntervalForCacheToAccess = 60000;
+            public const int IntervalForSms = 1000;
+            public const int IntervalForSmsReceive = 1000;
+            public const int IntervalForReservedProcedure = 60000;
+            public const int IntervalForEmail = 5000;
             public const int IntervalForRealName = 500;
-            public const int IntervalForDeleteWpFile = 0x5265c00;
+            public const int IntervalForDeleteWpFile = 86400000;
             public const string UrlServer = "http://www.server.example";
         }
     }
