@@ -68,8 +68,7 @@ namespace PrisaRio
 
         public static string GetRealUploadFileName(UploadTypes UploadType, object Key)
         {
-            string str = UploadType + "." + Key + ".file";
-            return str;
+            return UploadType + "." + Key + Const.UploadedExtension_DotFile;
         }
 
         public static string GetRealUploadFullUrl(UploadTypes UploadType, object Key)
@@ -85,17 +84,14 @@ namespace PrisaRio
 
         public static string GetDownloadUrl(UploadTypes UploadType, object Key)
         {
-            string str = "/tool/download.aspx";
             string TheQueryString = "UploadType=" + UploadType + "&Key=" + Key;
-            return (str + "?" + TheQueryString);
+            return Const.UrlDownload + "?" + TheQueryString;
         }
 
         public static string GetHrefToPopImage(UploadTypes UploadType, object Key)
         {
-            string str = "/tool/pop_image.aspx";
             string TheQueryString = "UploadType=" + UploadType + "&Key=" + Key;
-            string fullUrl = str + "?" + TheQueryString;
-            return GetHrefToPopImage(fullUrl);
+            return GetHrefToPopImage(Const.UrlPopImage + "?" + TheQueryString);
         }
 
         public static string GetHrefToPopImage(string FullUrl)
@@ -106,10 +102,9 @@ namespace PrisaRio
 
         public static void MoveTempFile(string KeySrc, UploadTypes UploadTypeDest, int KeyDest)
         {
-            UploadTypes type = UploadTypes.Temp;
-            string realUploadFullPath = GetRealUploadFullPath(type, KeySrc);
-            string path = GetRealUploadFullPath(UploadTypeDest, KeyDest);
-            File.Move(realUploadFullPath, path);
+            string fullPathSrc = GetRealUploadFullPath(UploadTypes.Temp, KeySrc);
+            string fullPathDest = GetRealUploadFullPath(UploadTypeDest, KeyDest);
+            File.Move(fullPathSrc, fullPathDest);
         }
 
 
@@ -117,11 +112,11 @@ namespace PrisaRio
         {
             HttpServerUtility server = HttpContext.Current.Server;
 
-            string[] strArray = new string[] { @"<\s*img[^.]+?src\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?[^/>]*/?>", @"\s*background\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>", @"\s*background(-image)?\s*:\s*url\s*\(['\""]?(?<Url>[^)\""']*)['\""]?\).*/?>", @"<\s*param[^.]+value\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>" };
-            for (int index = 0; index < strArray.Length; index++)
+            string[] patterns = new string[] { @"<\s*img[^.]+?src\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?[^/>]*/?>", @"\s*background\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>", @"\s*background(-image)?\s*:\s*url\s*\(['\""]?(?<Url>[^)\""']*)['\""]?\).*/?>", @"<\s*param[^.]+value\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>" };
+            for (int index = 0; index < patterns.Length; index++)
             {
                 StringBuilder strBuilder = new StringBuilder();
-                Regex regex = new Regex(strArray[index], RegexOptions.IgnoreCase);
+                Regex regex = new Regex(patterns[index], RegexOptions.IgnoreCase);
                 int posNext = 0;
                 int posEnd = 0;
                 for (Match match = regex.Match(Html); match.Success; match = match.NextMatch())
@@ -153,7 +148,7 @@ namespace PrisaRio
                         string extension = Path.GetExtension(CPath.GetFileName(url, '/'));
                         if (string.IsNullOrEmpty(extension))
                         {
-                            if (strArray[index] == @"<\s*param[^.]+value\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>")
+                            if (patterns[index] == @"<\s*param[^.]+value\s*=\s*['\""]?(?<Url>[^>\""']*)['\""]?\s*.*/?>")
                             {
                                 extension = ".swf";
                             }
@@ -165,7 +160,7 @@ namespace PrisaRio
                         fileName = guid + extension;
                     }
                     string urlDest = CPath.Combine(FolderDestInUrl, fileName, '/');
-                    if (CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.CopyStartsWithHttp }) && url.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase))
+                    if (CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.CopyStartsWithHttp }) && url.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase))
                     {
                         string fullPathDestHttp = server.MapPath(urlDest);
                         if (!IsInFolder(fullPathDestHttp, server.MapPath(FolderDestInUrl)))
@@ -180,13 +175,13 @@ namespace PrisaRio
                             CFile.WriteByteToFile(fullPathDestHttp, data);
                         }
                     }
-                    else if ((CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveStartsWithUserFiles, CopyImgSrcTypes.CopyStartsWithUserFiles }) && url.StartsWith("/ckfinder/userfiles/", StringComparison.CurrentCultureIgnoreCase))
-                        || CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc }))
+                    else if ((CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveStartsWithUserFiles, CopyImgSrcTypes.CopyStartsWithUserFiles }) && url.StartsWith(Const.UrlUserFiles, StringComparison.CurrentCultureIgnoreCase))
+                        || CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc }))
                     {
                         string fullPathSrc = server.MapPath(urlSrc);
                         string fullPathDest = server.MapPath(urlDest);
-                        bool allImgSrc = CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc });
-                        if ((!allImgSrc && !IsInFolder(fullPathSrc, server.MapPath("/ckfinder/userfiles/")))
+                        bool allImgSrc = CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc });
+                        if ((!allImgSrc && !IsInFolder(fullPathSrc, server.MapPath(Const.UrlUserFiles)))
                             || !IsInFolder(fullPathDest, server.MapPath(FolderDestInUrl))
                             || string.Equals(Path.GetFullPath(fullPathSrc), Path.GetFullPath(fullPathDest), StringComparison.OrdinalIgnoreCase))
                         {
@@ -200,19 +195,18 @@ namespace PrisaRio
                             {
                                 File.Delete(fullPathDest);
                             }
-                            if (CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveStartsWithUserFiles, CopyImgSrcTypes.MoveAllImgSrc }))
+                            if (CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.MoveStartsWithUserFiles, CopyImgSrcTypes.MoveAllImgSrc }))
                             {
                                 File.Move(fullPathSrc, fullPathDest);
                             }
-                            else if (CLang.InX<CopyImgSrcTypes>(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.CopyStartsWithUserFiles, CopyImgSrcTypes.CopyAllImgSrc }))
+                            else if (CLang.InX(CopyType, new CopyImgSrcTypes[] { CopyImgSrcTypes.CopyStartsWithUserFiles, CopyImgSrcTypes.CopyAllImgSrc }))
                             {
                                 File.Copy(fullPathSrc, fullPathDest);
                             }
                         }
                         catch (Exception exception)
                         {
-                            string format = "FullPathSrc: {0}, FullPathDest: {1}, CopyType: {2}\r\n{3}";
-                            throw new Exception(string.Format(format, new object[] { fullPathSrc, fullPathDest, CopyType, exception.Message }));
+                            throw new Exception(string.Format("FullPathSrc: {0}, FullPathDest: {1}, CopyType: {2}\r\n{3}", fullPathSrc, fullPathDest, CopyType, exception.Message));
                         }
                     }
                     else
@@ -237,14 +231,12 @@ namespace PrisaRio
 
         public static string CopyImgSrcBackground(string Html, CopyImgSrcTypes CopyType, UploadTypes Type, bool UseOriginalName, bool Replace2ByteCharTo1)
         {
-            string folderByUploadType = GetFolderByUploadType(Type);
-            return CopyImgSrcBackground(Html, CopyType, folderByUploadType, UseOriginalName, Replace2ByteCharTo1);
+            return CopyImgSrcBackground(Html, CopyType, GetFolderByUploadType(Type), UseOriginalName, Replace2ByteCharTo1);
         }
 
         public static string CopyImgSrcBackground(string Html, CopyImgSrcTypes CopyType, UploadTypes Type, bool UseOriginalName)
         {
-            string folderByUploadType = GetFolderByUploadType(Type);
-            return CopyImgSrcBackground(Html, CopyType, folderByUploadType, UseOriginalName, false);
+            return CopyImgSrcBackground(Html, CopyType, GetFolderByUploadType(Type), UseOriginalName, false);
         }
 
         public static void CopyUploaded(UploadTypes UploadType, object KeyFrom, object KeyTo)
@@ -254,13 +246,13 @@ namespace PrisaRio
 
         public static void CopyUploaded(UploadTypes UploadTypeFrom, UploadTypes UploadTypeTo, object KeyFrom, object KeyTo)
         {
-            string realUploadFullPath = GetRealUploadFullPath(UploadTypeFrom, KeyFrom);
-            string str2 = GetRealUploadFullPath(UploadTypeTo, KeyTo);
-            if (File.Exists(str2))
+            string fullPathFrom = GetRealUploadFullPath(UploadTypeFrom, KeyFrom);
+            string fullPathTo = GetRealUploadFullPath(UploadTypeTo, KeyTo);
+            if (File.Exists(fullPathTo))
             {
-                throw new Exception(str2 + " 파일이 존재합니다.");
+                throw new Exception(fullPathTo + " 파일이 존재합니다.");
             }
-            File.Copy(realUploadFullPath, str2);
+            File.Copy(fullPathFrom, fullPathTo);
         }
     }
 }
