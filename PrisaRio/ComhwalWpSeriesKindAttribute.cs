@@ -27,9 +27,9 @@ namespace PrisaRio
         /// </summary>
         public static ComhwalWpSeriesKindAttribute GetAttribute(ComhwalWpSeriesKind Item)
         {
-            FieldInfo Field = Item.GetType().GetField(((ComhwalWpSeriesKind)Item).ToString());
-            ComhwalWpSeriesKindAttribute[] AttributeWps = (ComhwalWpSeriesKindAttribute[])Field.GetCustomAttributes(typeof(ComhwalWpSeriesKindAttribute), false);
-            return AttributeWps.Length > 0 ? AttributeWps[0] : null;
+            FieldInfo Field = Item.GetType().GetField(Item.ToString());
+            ComhwalWpSeriesKindAttribute[] ComhwalWpSeriesKindAttributes = (ComhwalWpSeriesKindAttribute[])Field.GetCustomAttributes(typeof(ComhwalWpSeriesKindAttribute), false);
+            return ComhwalWpSeriesKindAttributes.Length > 0 ? ComhwalWpSeriesKindAttributes[0] : null;
         }
     }
 }

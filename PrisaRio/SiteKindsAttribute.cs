@@ -261,8 +261,8 @@ namespace PrisaRio
         public static SiteKindsAttribute GetAttribute(SiteKinds Item)
         {
             FieldInfo Field = Item.GetType().GetField(Item.ToString());
-            SiteKindsAttribute[] AttributeSkds = (SiteKindsAttribute[])Field.GetCustomAttributes(typeof(SiteKindsAttribute), false);
-            return AttributeSkds[0];
+            SiteKindsAttribute[] SiteKindsAttributes = (SiteKindsAttribute[])Field.GetCustomAttributes(typeof(SiteKindsAttribute), false);
+            return SiteKindsAttributes[0];
         }
     }
 }
