@@ -24,10 +24,9 @@ namespace PrisaRio
         {
             // The '/' argument is the separator CPath.Combine joins with, so a server URL with or
             // without a trailing slash gives one URL.
-            string UrlSelect = CPath.Combine(UrlServer, "/tool/Select.aspx", '/');
-            string UrlUpdate = CPath.Combine(UrlServer, "/tool/Update.aspx", '/');
-            CXmlClient XmlClient = new CXmlClient(UrlSelect, UrlUpdate, DbName, IsGet);
-            return XmlClient;
+            string UrlSelect = CPath.Combine(UrlServer, Const.UrlSelect, '/');
+            string UrlUpdate = CPath.Combine(UrlServer, Const.UrlUpdate, '/');
+            return new CXmlClient(UrlSelect, UrlUpdate, DbName, IsGet);
         }
         /// <summary>
         /// Same as the three-argument overload with the database fixed to Const.DbNameWeb.
@@ -39,8 +38,7 @@ namespace PrisaRio
         public static CXmlClient GetXmlClient(string UrlServer)
         {
             // With no flag given, IsGet is always false.
-            bool IsGet = false;
-            return CPrisaRio.GetXmlClient(Const.DbNameWeb, UrlServer, IsGet);
+            return CPrisaRio.GetXmlClient(Const.DbNameWeb, UrlServer, false);
         }
 
         /// <summary>

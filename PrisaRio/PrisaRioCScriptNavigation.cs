@@ -81,9 +81,7 @@ namespace PrisaRio
             }
 
             string StrStyle = InfoPathRoot.IsLeftAlign ? @"style=""float:left""" : "";
-            string StrFullPath = string.Format(@"<ul {0} id=""cssdropdown"">{1}</ul>", StrStyle, StrRet);
-
-            return StrFullPath;
+            return string.Format(@"<ul {0} id=""cssdropdown"">{1}</ul>", StrStyle, StrRet);
         }
         /// <summary>
         /// One menu item with its hidden child list. The inline mouse handlers show the first
@@ -121,12 +119,11 @@ namespace PrisaRio
                 StrChild = "<ul>" + StrChild + "</ul>";
             }
 
-            string FormatNode = @"
+            return @"
 <li class=""headlink"" onmouseover=""var ul = this.getElementsByTagName('ul').item(0); if (ul) ul.style.display = 'block';"" onmouseout=""var ul = this.getElementsByTagName('ul').item(0); if (ul) ul.style.display = 'none';"">
 	{{Parent}}
 	{{Child}}
 </li>".Replace("{{Parent}}", StrParent).Replace("{{Child}}", StrChild);
-            return FormatNode;
         }
     }
 }
