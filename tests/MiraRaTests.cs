@@ -124,7 +124,7 @@ namespace Tests
         [Fact]
         public void frmUnauthorized_shows_its_message_and_its_link_hands_the_site_with_AppType_ComhwalWp_to_Process_Start()
         {
-            // Mono can't open a web address here (gaps.md §1): it runs it as a program path under the working
+            // Mono can't open a web address here: it runs it as a program path under the working
             // folder, so a recorder at that path shows which address was handed on.
             string Folder = ProgramRunner.NewFolder();
             string Recorder = Path.Combine(Folder, "http:", "www.grading-site.example?AppType=ComhwalWp");
